@@ -1,0 +1,57 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+/// <summary>
+/// Picker that lists the utility goods; tapping one passes it to BtnGoodsOC and closes this picker.
+/// </summary>
+public class GoodsChooseOC : MonoBehaviour {
+    public Transform content;
+    public Button closeBtn;
+    private float goodsH = 80;
+    private float goodsGap = 10;
+    private float contentBasicH = 370;
+    // Use this for initialization
+    void Start () {
+        List<DbGoods> goodsList = UtilityFunc.GoodsByType(GoodsType.GoodsTypeUtility,0);
+        int goodsAmount = (goodsList == null)?0:goodsList.Count;
+       
+        if(goodsAmount == 0){
+            // With no goods the method returns here, so the close button never gets its listener.
+            return;
+        }
+        // Four goods per row, always rounded up by one extra row: 8 goods make 3 rows, 5 make 2.
+        int rowAmount = goodsAmount/4 + 1;
+
+        float contentH = (goodsH + goodsGap) * rowAmount;
+
+        // The content is resized only when the rows overflow 370. The anchored position is moved
+        // by half the extra height to keep the top edge in place.
+        if(contentH > contentBasicH){
+            RectTransform conRecT = content.GetComponent<RectTransform>();
+            conRecT.anchoredPosition = new Vector2(0,(contentBasicH-contentH)/2);
+            conRecT.sizeDelta = new Vector2(conRecT.rect.width,contentH);
+        }
+
+        foreach(DbGoods gd in goodsList){
+
+            // goodsAmount is the number of goods in the list, not the count of each item, and it
+            // is shown as that item's number.
+            AddGoods(gd.ids,goodsAmount);
+        }
+
+
+        closeBtn.onClick.AddListener(()=>{
+            Destroy(gameObject);
+        });
+	}
+
+    void AddGoods(int goodsID,int goodsNum){
+
+        GameObject prefab=(GameObject)Resources.Load("Prefabs/GoodsRect");
+        Transform goodsRect = (Transform)Instantiate(prefab.transform, content);
+        GoodsOC goodsOC = goodsRect.GetComponent<GoodsOC>();
+        goodsOC.InitView(goodsID,goodsNum,true);
+    }
+
+}

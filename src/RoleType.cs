@@ -1,0 +1,1 @@
+public enum RoleType {RoleTyePlayer, RoleTyeEnemy, RoleTyeFriend} ;

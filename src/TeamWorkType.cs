@@ -1,0 +1,1 @@
+public enum TeamWorkType { teamWorkTypeHp, teamWorkTypeMp, teamWorkTypeAttack, teamWorkTypeDefend } ;

@@ -1,0 +1,1 @@
+public enum WeatherType { WeatherTypeSun, WeatherTypeCloud, WeatherTypeRain, WeatherTypeWind,WeatherTypeSnow };
