@@ -688,7 +688,7 @@ public class FightingSC : MonoBehaviour
         string enemy = fighters[level];
         UtilityC.instance.enemyTeam = UtilityFunc.EnemyTeamSort(enemy);
         UtilityFunc.DeleteAllChildren(fightPlaceTrans);
-        UtilityFunc.ShowTipText("第" + level + "关");
+        UtilityFunc.ShowTipText("第" + (level + 1) + "关");
         //以下是需要重新初始化的人物数据信息
         playersList = null;
         enemiesList = null;
@@ -1438,9 +1438,9 @@ public class FightingSC : MonoBehaviour
             RoleState roleState = skilledRoles[i];
             Skill skill = FileC.instance.jsonSkillArr[skillID];
             int skillLevel = SkillLevel(skillID);
-            // For example, baseNum 20, addNum 5 and level 3 keep (100 - 20 + 10) = 90% of the
+            // For example, baseNum 20, addNum 5 and level 3 keep (100 - (20 + 10)) = 70% of the
             // current defend. The player bonus multiplies this kept percent.
-            float percent= (100 - skill.baseNum +  (skillLevel - 1) * skill.addNum)* SkillExtraAddPercent(skillID);
+            float percent= (100 - (skill.baseNum +  (skillLevel - 1) * skill.addNum))* SkillExtraAddPercent(skillID);
             // This scales the current value, so repeated casts compound. The original value stays
             // in originDefend.
             roleState.defend =(int)(percent/100 * roleState.defend);
@@ -1459,9 +1459,9 @@ public class FightingSC : MonoBehaviour
             RoleState roleState = skilledRoles[i];
             Skill skill = FileC.instance.jsonSkillArr[skillID];
             int skillLevel = SkillLevel(skillID);
-            float percent = (100 - skill.baseNum + (skillLevel - 1) * skill.addNum)* SkillExtraAddPercent(skillID);
-            // This scales the current attack the same way, keeping (100 - baseNum + addNum *
-            // (level - 1))% of it.
+            float percent = (100 - (skill.baseNum + (skillLevel - 1) * skill.addNum))* SkillExtraAddPercent(skillID);
+            // This scales the current attack the same way, keeping (100 - (baseNum + addNum *
+            // (level - 1)))% of it.
             roleState.attack = (int)(percent / 100 * roleState.attack);
             ShowRoleTip("减攻" + ((int)percent) + "%", Color.red, new Vector3(roleState.transform.position.x, roleState.transform.position.y));
             roleState.AddState(AddStateType.AddStateTypeReduceAttack, 1);
@@ -1517,7 +1517,7 @@ public class FightingSC : MonoBehaviour
             float percent = (100 + skill.baseNum + (skillLevel - 1) * skill.addNum) * SkillExtraAddPercent(skillID);
             roleState.attack = (int)(percent / 100 * roleState.attack);
             ShowRoleTip("加攻" + ((int)percent) + "%", Color.green, new Vector3(roleState.transform.position.x, roleState.transform.position.y));
-            roleState.AddState(AddStateType.AddStateTypeAddDefend, 1);
+            roleState.AddState(AddStateType.AddStateTypeAddAttack, 1);
         }
     }
     void SkillAddHP(int skillID, List<RoleState> skilledRoles)

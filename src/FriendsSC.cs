@@ -48,7 +48,7 @@ public class FriendsSC : MonoBehaviour
     //各个功能的具体操作
     void UtilityWork()
     {
-       
+        UtilityC.instance.UpdatePlayerTeam();
     }
     void MenuBtnWork()
     {

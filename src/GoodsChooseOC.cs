@@ -15,9 +15,11 @@ public class GoodsChooseOC : MonoBehaviour {
     void Start () {
         List<DbGoods> goodsList = UtilityFunc.GoodsByType(GoodsType.GoodsTypeUtility,0);
         int goodsAmount = (goodsList == null)?0:goodsList.Count;
+        closeBtn.onClick.AddListener(()=>{
+            Destroy(gameObject);
+        });
        
         if(goodsAmount == 0){
-            // With no goods the method returns here, so the close button never gets its listener.
             return;
         }
         // Four goods per row, always rounded up by one extra row: 8 goods make 3 rows, 5 make 2.
@@ -35,15 +37,8 @@ public class GoodsChooseOC : MonoBehaviour {
 
         foreach(DbGoods gd in goodsList){
 
-            // goodsAmount is the number of goods in the list, not the count of each item, and it
-            // is shown as that item's number.
-            AddGoods(gd.ids,goodsAmount);
+            AddGoods(gd.ids,gd.num);
         }
-
-
-        closeBtn.onClick.AddListener(()=>{
-            Destroy(gameObject);
-        });
 	}
 
     void AddGoods(int goodsID,int goodsNum){

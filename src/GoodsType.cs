@@ -1,4 +1,4 @@
-public enum GoodsType { GoodsTypeEquip, GoodsTypeBook, GoodsTypeUtility } ;
+public enum GoodsType { GoodsTypeEquip, GoodsTypeBook, GoodsTypeUtility, GoodsTypeNone } ;
 
 
 public enum SkillType {SkillTypeOut,SkillTypeIn,SkillTypeHeart} ;

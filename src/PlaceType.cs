@@ -15,5 +15,5 @@ public enum StoryTaskType
 {
     StoryTaskTypePlace, StoryTaskTypeFight, StoryTaskTypeFriend, StoryTaskTypeBtns, StoryTaskTypePref,
     StoryTaskTypeRole, StoryTaskTypeGoods, StoryTaskTypeManyRoles, StoryTaskTypeInputPlayerPref, StoryTaskTypeMovie
-    ,StoryTaskTypeAllMap
+    ,StoryTaskTypeAllMap, StoryTaskTypeStoryEnd
 }

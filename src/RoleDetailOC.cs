@@ -311,8 +311,12 @@ public class RoleDetailOC : MonoBehaviour
         SkillData(FileC.instance.jsonRoleArr[ids]);
         propText.text = UtilityFunc.RoleProp(ids, level);
         levelText.text = level.ToString();
-        // The owning list screen's totals show the goods just spent, so it is told to redraw.
-        GameObject.Find("Controller").GetComponent<FriendsSC>().ShowUtilityData();
+        // On the Friends screen its totals show the goods just spent, so it is told to redraw.
+        FriendsSC friendsSC = GameObject.Find("Controller").GetComponent<FriendsSC>();
+        if (friendsSC != null)
+        {
+            friendsSC.ShowUtilityData();
+        }
         UtilityFunc.LevelUpGif();
     }
     void AskBeFriend()

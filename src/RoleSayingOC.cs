@@ -12,9 +12,8 @@ public class RoleSayingOC : MonoBehaviour
     {
         Role role = FileC.instance.jsonRoleArr[roleID];
         string[] sayArr= UtilityFunc.StringToStringArray(role.saying);
-        // The int overload of Random.Range excludes its upper bound, so the last saying is never
-        // picked; with a single saying index 0 is always used.
-        int ran = Random.Range(0, sayArr.Length-1);
+        // The int overload of Random.Range excludes its upper bound, so any saying may be picked.
+        int ran = Random.Range(0, sayArr.Length);
         sayingText.text = sayArr[ran];
         UtilityFunc.PlayRoleSayingSound(roleID);
         var sequence=DOTween.Sequence();

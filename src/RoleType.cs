@@ -1,1 +1,1 @@
-public enum RoleType {RoleTyePlayer, RoleTyeEnemy, RoleTyeFriend} ;
+public enum RoleType {RoleTyePlayer, RoleTyeEnemy, RoleTyeFriend, ZHU} ;

@@ -82,8 +82,12 @@ public class SellManyOC : MonoBehaviour {
         }
 
         int playerMoney = PlayerPrefs.GetInt("playermoney");
-        // Each item is worth (star+1)*70 coins: 3 blue items give 3*70*3 = 630.
-        int changeMoney = (star + 1) * 70 * goodsList.Count;
+        // Each item held is worth (star+1)*70 coins: 3 blue items give 3*70*3 = 630.
+        int changeMoney = 0;
+        foreach (DbGoods goods in goodsList)
+        {
+            changeMoney += (star + 1) * 70 * goods.num;
+        }
         PlayerPrefs.SetInt("playermoney", playerMoney + changeMoney);
         // Coins are credited before the equipment is cleared, and the bag is reloaded afterwards
         // so it shows the change.

@@ -167,7 +167,7 @@ public class SkillDetailOC : MonoBehaviour
         UtilityFunc.LevelUpGif();
        
         UtilityFunc.UpSkillLevel(ids);
-        PlayerPrefs.SetInt("playerWXD", haveWXD + upWXD);
+        PlayerPrefs.SetInt("playerWXD", haveWXD - upWXD);
         PlayerPrefs.Save();
 
         // The local level is raised by hand rather than read back from storage, then the text is

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using SDD.Events;
 
 /// <summary>
 /// One story chapter: shows its text and task, checks whether the task is met and grants the

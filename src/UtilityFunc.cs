@@ -2010,11 +2010,10 @@ public class UtilityFunc : MonoBehaviour
         retList.Add(skillList[0]);
         for (int i = 1; i < skillList.Length; i++)
         {
-            // Skill i is unlocked while level/(5*i) is exactly 1. Example with level 12: skill 1
-            // (12/5 = 2) is not added, while skill 2 (12/10 = 1) is added. Skills outside that
-            // window are still added when the companion's state is 10.
+            // Skill i is unlocked from level 5*i on. Example with level 12: skills 1 and 2 are
+            // added. Locked skills are still added when the companion's state is 10.
             int addNum = level / (5 * i);
-            if (addNum > 0 && addNum < 2)
+            if (addNum > 0)
             {
                 retList.Add(skillList[i]);
             }
