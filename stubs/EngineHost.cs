@@ -20,25 +20,29 @@ namespace UnityEngine
         public static float DeltaTime = 0.02f;
 
         // The scene now loaded.
-        public static string CurrentScene { get { throw new NotImplementedException(); } }
+        public static string CurrentScene { get { return World.currentScene; } }
 
         // The scene's root objects (active or not), in creation order.
-        public static IList<GameObject> Roots { get { throw new NotImplementedException(); } }
+        public static IList<GameObject> Roots { get { return World.roots.ToArray(); } }
 
         // Empties the world: objects, prefab cache, coroutines, tweens, time 0; PlayerPrefs are
         // dropped from memory and read again from the file on first use.
-        public static void Reset() { throw new NotImplementedException(); }
+        public static void Reset() { World.Reset(); }
 
         // Builds the first scene at once.
-        public static void LoadFirstScene(string name) { throw new NotImplementedException(); }
+        public static void LoadFirstScene(string name) { World.SwitchScene(name); }
 
         // One frame: time += DeltaTime; Start for components not yet started; Update; coroutines and
         // tweens whose time has come; then the end of the frame: Destroy takes effect, then a pending
         // scene load (roots not kept by DontDestroyOnLoad are destroyed, SceneBuilder builds the next).
-        public static void Frame() { throw new NotImplementedException(); }
+        public static void Frame() { World.Frame(); }
 
         // A detached object, not in the scene, for a prefab template or a prefab held in a field:
         // its components never wake; objects parented under it are detached too.
-        public static GameObject NewTemplate(string name) { throw new NotImplementedException(); }
+        public static GameObject NewTemplate(string name) { return new GameObject(name, false) { isTemplate = true }; }
+
+        // Exceptions thrown by scripts inside engine calls (Awake, Start, Update, coroutines, tween callbacks,
+        // ExecuteEvents); each is also printed to standard error, as Unity logs them and goes on. Reset clears it.
+        public static IList<Exception> Errors { get { return World.errors; } }
     }
 }
