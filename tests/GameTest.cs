@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/*
+ * Each test plays the game through the host in a fresh working folder.
+ */
+public abstract class GameTest : IDisposable
+{
+    readonly string oldDir = Environment.CurrentDirectory;
+    protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter Output = new StringWriter();
+    protected Session Game;
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(Dir);
+        Environment.CurrentDirectory = Dir;
+        Game = new Session(Output);
+        UnityEngine.Random.InitState(1);
+    }
+
+    protected void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Game.Do(line);
+            Assert.True(EngineHost.Errors.Count == 0, line + ": " + string.Join("\n", EngineHost.Errors));
+        }
+    }
+
+    // A new player, from PreLoad to Main; sex 0 male, 1 female; born is the PlaceList index.
+    protected void NewPlayer(string name = "张三", int born = 0, int sex = 0)
+    {
+        Do("wait 3", "type NameInput " + name, "choose PlaceList " + born, sex == 0 ? "click MaleBtn" : "click FemaleBtn", "click StartBtn", "wait 20");
+        Assert.Equal("Main", EngineHost.CurrentScene);
+    }
+
+    protected string Shown()
+    {
+        return Game.Show();
+    }
+
+    protected static int Pref(string key)
+    {
+        return PlayerPrefs.GetInt(key);
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        Environment.CurrentDirectory = oldDir;
+        try { Directory.Delete(Dir, true); } catch (IOException) { }
+    }
+}
