@@ -144,10 +144,8 @@ public static class Assets
                 Child(t, "FemaleCheck", Img);
                 return t;
             case "ShowUpText": return Template(name, Txt);
-            case "FullScreenBg":
-                t = Template(name, Img);
-                t.tag = "AddThing";
-                return t;
+            // Popups that UtilityFunc.ClearAddThing closes.
+            case "FullScreenBg": return Tagged(Template(name, Img));
 
             // Dialogs and tips
             case "Dialog":
@@ -176,7 +174,7 @@ public static class Assets
                 Child(t, "SureBtn", Btn, Img);
                 return t;
             case "GoodsGet": return Template(name, typeof(GoodsGetOC));
-            case "PrizeGet": return Template(name, typeof(PrizeGetOC));
+            case "PrizeGet": return Tagged(Template(name, typeof(PrizeGetOC)));
             case "BigGif": return Template(name, typeof(BigGifOC));
             case "FullScreenGif": return Template(name, typeof(FullScreenGifOC));
             case "FullScreenMovie": return Template(name, typeof(FullScreenMovieOC));
@@ -189,7 +187,7 @@ public static class Assets
                 Child(t, "GoodsSV/Content");
                 return t;
             case "GoodsRect": return Template(name, typeof(GoodsOC), Img);
-            case "GoodsDetail": return Template(name, typeof(GoodsDetailOC));
+            case "GoodsDetail": return Tagged(Template(name, typeof(GoodsDetailOC)));
             case "SellMany": return Template(name, typeof(SellManyOC));
             case "Config": return Template(name, typeof(ConfigOC));
             case "Payixiao": return Template(name, typeof(PayixiaoOC));
@@ -355,6 +353,12 @@ public static class Assets
     static GameObject Template(string name, params Type[] components)
     {
         return Add(EngineHost.NewTemplate(name), components);
+    }
+
+    static GameObject Tagged(GameObject go)
+    {
+        go.tag = "AddThing";
+        return go;
     }
 
     // The object at path A/B/C under parent, made where missing; the components go on the last one.

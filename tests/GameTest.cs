@@ -27,8 +27,11 @@ public abstract class GameTest : IDisposable
     {
         foreach (string line in lines)
         {
+            int start = Output.GetStringBuilder().Length;
             Game.Do(line);
             Assert.True(EngineHost.Errors.Count == 0, line + ": " + string.Join("\n", EngineHost.Errors));
+            string said = Output.ToString().Substring(start);
+            Assert.False(said.Contains("no object ") || said.Contains("nothing to click"), said);
         }
     }
 
