@@ -39,7 +39,7 @@ public class MovieOC : MonoBehaviour
         s.AppendCallback(() =>
         {
             // The game sound started here is stopped in the final callback, when the background
-            // music resumes.
+            // music resumes if its switch is on.
             UtilityFunc.PlayGameSoundWithConfig("aaa", 0.1f);
         });
         s.Append(movingImg.DOFade(1, imgInOutTime));
@@ -61,10 +61,13 @@ public class MovieOC : MonoBehaviour
         s.Append(movingImg.DOFade(0, 1.0f));
         s.AppendCallback(() =>
         {
-            FileC.instance.bgMusic.Play();
+            if (UtilityFunc.BoolValueOfPref("bgMusicOn"))
+            {
+                FileC.instance.bgMusic.Play();
+            }
             FileC.instance.gameSound.Stop();
             // Destroying the object also ends the sequence's targets; the background music stopped
-            // earlier is restarted just before.
+            // earlier is restarted just before when its switch is on.
             Destroy(gameObject);
         });
     }
