@@ -341,9 +341,16 @@ public class Session
         return new PointerEventData(null);
     }
 
+    // One frame; when it loads a scene, one more, so that the new scene has started (its Start
+    // runs before its first frame, before a player could touch it).
     void Frame()
     {
+        string scene = EngineHost.CurrentScene;
         Guard(EngineHost.Frame);
+        if (EngineHost.CurrentScene != scene)
+        {
+            Guard(EngineHost.Frame);
+        }
     }
 
     // Frames until that much game time has passed (at least one).
