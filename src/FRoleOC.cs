@@ -345,7 +345,7 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
         // Clears touch_in on hide, since a hidden rect gets no exit event and a stale flag would
         // claim the next drop.
         if(enable == false){
-            HitRectOC[] hitArr = p.GetComponentsInChildren<HitRectOC>();
+            HitRectOC[] hitArr = p.GetComponentsInChildren<HitRectOC>(true);
             foreach(HitRectOC hit in hitArr){
                 hit.touch_in = false;
             }
