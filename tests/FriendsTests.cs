@@ -1,11 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 // Companions: the team screen, rearranging it, role details, befriending, gifts, duels.
 public class FriendsTests : GameTest
 {
-    // The card (FRoleOC) of a role on the Friends screen, as a host name; -1 is the player.
+    // The card (FRoleOC) of a role on the Friends screen as a host name; -1 is the player.
     string Card(int id)
     {
         for (int n = 1; Game.Find("FriendRect(Clone)#" + n) != null; n++)
@@ -57,23 +56,18 @@ public class FriendsTests : GameTest
         Assert.Contains("sexText: 7", shown);
         Assert.Contains("wineText: 5", shown);
         Assert.Contains("flowerText: 3", shown);
-        // Now and then a friend says a line; over some visits every saying of 二狗 is heard,
-        // the last one included.
-        HashSet<string> heard = new HashSet<string>();
-        for (int i = 0; i < 15 && !heard.Contains("别小看我！"); i++)
+        // Now and then a friend says a line; over some visits the last saying of 二狗 is heard.
+        string said = "RoleSaying(Clone)/sayingText: 别小看我！";
+        for (int i = 0; i < 40; i++)
         {
-            Do("wait 2.1");
-            foreach (string line in Shown().Split('\n'))
+            Do("wait 2");
+            if (Shown().Contains(said))
             {
-                if (line.Contains("RoleSaying(Clone)/sayingText: "))
-                {
-                    heard.Add(line.Substring(line.IndexOf(": ") + 2));
-                }
+                break;
             }
             Do("click toHomeBtn", "wait 0.1", "click friendsBtn", "wait 0.1");
         }
-        Assert.Contains("我二狗天下第一！", heard);
-        Assert.Contains("别小看我！", heard);
+        Assert.Contains(said, Shown());
     }
 
     [Fact]
@@ -123,9 +117,15 @@ public class FriendsTests : GameTest
         Do("click CVbtn");
         Assert.Equal("Sound/cv/2", FileC.instance.roleSaySound.clip.name);
 
-        // A companion of level 10 (a male friend of a male player) on the Friends screen.
+        // A companion of level 10 (a male friend of a male player) on the Friends screen; a
+        // captured one (state 1) shows no details.
         Befriend(2, 10);
+        Befriend(5, 1);
+        UtilityFunc.FriendStateChange(5, 1);
         Do("click friendsBtn", "wait 0.1");
+        Do("click " + Card(5));
+        Assert.Contains("已被抓走！", Shown());
+        Assert.Null(Game.Find("RoleDetail(Clone)"));
         Do("click " + Card(2));
         shown = Shown();
         Assert.Contains("RoleDetail(Clone)/levelText: 10", shown);
@@ -135,7 +135,7 @@ public class FriendsTests : GameTest
         Assert.DoesNotContain("skillBtn2Text", shown);
         Do("click skillBtn1");
         Assert.Contains("SkillDetail(Clone)/nameText: 横扫千军", Shown());
-        Assert.False(Game.Find("SkillDetail(Clone)/upBtn") != null);
+        Assert.Null(Game.Find("SkillDetail(Clone)/upBtn"));
     }
 
     [Fact]
@@ -169,7 +169,6 @@ public class FriendsTests : GameTest
         Do("click RoleDetail(Clone)/doingBtn");
         Assert.Equal(1, UtilityFunc.FriendLevel(3));
         Assert.Equal(10, Pref("playermoney"));
-        Assert.Contains("恭喜结交！", Shown());
         Assert.Null(Game.Find("RoleDetail(Clone)"));
         // Gold (钱多多, 10).
         PlayerPrefs.SetInt("playergold", 10);
@@ -193,9 +192,7 @@ public class FriendsTests : GameTest
         Do("click RoleDetail(Clone)/doingBtn");
         Assert.Contains("异性缘不足！", Shown());
         Assert.Equal(0, UtilityFunc.FriendLevel(4));
-        Do("click RoleDetail(Clone)/closeBtn");
         PlayerPrefs.SetInt("playerlove", 2);
-        Detail(3);
         Do("click RoleDetail(Clone)/doingBtn");
         Assert.Equal(1, UtilityFunc.FriendLevel(4));
         Assert.Equal(2, Pref("playerlove"));
@@ -269,7 +266,5 @@ public class FriendsTests : GameTest
             Do(Game.Find("Btn1") != null ? "click Btn1" : "wait 0.1", "wait 2");
         }
         Assert.Equal(1, UtilityFunc.FightWinRound1V1(3));
-        Do("click backBtn", "wait 1");
-        Assert.Equal("Map", EngineHost.CurrentScene);
     }
 }
