@@ -176,7 +176,11 @@ public static class Assets
                 Child(t, "SureBtn", Btn, Img);
                 return t;
             case "GoodsGet": return Template(name, typeof(GoodsGetOC));
-            case "PrizeGet": return Template(name, typeof(PrizeGetOC));
+            case "PrizeGet":
+                // Its OK button (story prizes) closes it through ClearAddThing.
+                t = Template(name, typeof(PrizeGetOC));
+                t.tag = "AddThing";
+                return t;
             case "BigGif": return Template(name, typeof(BigGifOC));
             case "FullScreenGif": return Template(name, typeof(FullScreenGifOC));
             case "FullScreenMovie": return Template(name, typeof(FullScreenMovieOC));
