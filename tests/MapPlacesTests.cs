@@ -24,6 +24,13 @@ public class MapPlacesTests : GameTest
     static int Story => Pref("playerStoryIndex");
     static void SetStory(int i) => PlayerPrefs.SetInt("playerStoryIndex", i);
 
+    // Puts the goods in the puzzle's slot through the picker.
+    void Pick(int slot, int goods)
+    {
+        Do("click btn" + slot);
+        Do("click " + Tile(goods));
+    }
+
     // Selects each place in turn and presses its main button.
     void Open(params int[] places)
     {
@@ -134,10 +141,14 @@ public class MapPlacesTests : GameTest
         U.ChangeGoods(43, 1);
         Open(11, 30);
         // 30 wants 42 in slot 1, 43 in slot 2.
-        Do("click btn1", "click " + Tile(43), "click btn2", "click " + Tile(42), "click BtnGoods(Clone)/sureBtn");
+        Pick(1, 43);
+        Pick(2, 42);
+        Do("click BtnGoods(Clone)/sureBtn");
         Assert.Contains("不对哦~", Shown());
         Assert.Equal(0, Has(41));
-        Do("click btn1", "click " + Tile(42), "click btn2", "click " + Tile(43), "click BtnGoods(Clone)/sureBtn");
+        Pick(1, 42);
+        Pick(2, 43);
+        Do("click BtnGoods(Clone)/sureBtn");
         Assert.Equal((1, 1), (Has(41), U.PlaceLevel(30)));
     }
 
