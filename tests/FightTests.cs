@@ -158,16 +158,6 @@ public class FightTests : GameTest
     }
 
     // Normal attacks until the result panel shows.
-    void FightToResult()
-    {
-        for (int i = 0; i < 100 && Game.Find("FightResult(Clone)") == null; i++)
-        {
-            if (Game.Find("Skills/Btn1") != null) Do("click Skills/Btn1");
-            Do("wait 0.5");
-        }
-        Assert.NotNull(Game.Find("FightResult(Clone)"));
-    }
-
     void WaitPanel()
     {
         for (int i = 0; i < 20 && Game.Find("SkillPanel") == null; i++) Do("wait 0.5");

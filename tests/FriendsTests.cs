@@ -261,10 +261,7 @@ public class FriendsTests : GameTest
         Detail(2);
         Do("click fightBtn", "wait 1");
         Assert.Equal("Fighting", EngineHost.CurrentScene);
-        for (int i = 0; i < 20 && Game.Find("FightResult(Clone)") == null; i++)
-        {
-            Do(Game.Find("Btn1") != null ? "click Btn1" : "wait 0.1", "wait 2");
-        }
+        FightToResult();
         Assert.Equal(1, UtilityFunc.FightWinRound1V1(3));
     }
 }

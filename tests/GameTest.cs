@@ -42,6 +42,17 @@ public abstract class GameTest : IDisposable
         Assert.Equal("Main", EngineHost.CurrentScene);
     }
 
+    // Normal attacks on the player's turns until the fight's result shows.
+    protected void FightToResult()
+    {
+        for (int i = 0; i < 100 && Game.Find("FightResult(Clone)") == null; i++)
+        {
+            if (Game.Find("Skills/Btn1") != null) Do("click Skills/Btn1");
+            Do("wait 0.5");
+        }
+        Assert.NotNull(Game.Find("FightResult(Clone)"));
+    }
+
     protected string Shown()
     {
         return Game.Show();

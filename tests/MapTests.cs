@@ -88,7 +88,7 @@ public class MapTests : GameTest
 
         Do("click mainBtn", "wait 1");
         Assert.Equal("Fighting", EngineHost.CurrentScene);
-        Fight();
+        FightToResult();
         Assert.Equal(1, UtilityFunc.PlaceLevel(18));
         Assert.Equal(1, UtilityFunc.GoodsAmount(21));
         Do("click backBtn", "wait 1");
@@ -262,16 +262,5 @@ public class MapTests : GameTest
     {
         return Game.Find(name).GetComponent<Text>().text;
     }
-
-    // Normal attacks until the fight's result shows.
-    void Fight()
-    {
-        for (int i = 0; i < 120 && Game.Find("FightResult(Clone)") == null; i++)
-        {
-            Do("wait 1");
-            if (Game.Find("Skills/Btn1") != null)
-                Do("click Skills/Btn1");
-        }
-        Assert.NotNull(Game.Find("FightResult(Clone)"));
-    }
 }
+
