@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -51,6 +52,12 @@ public abstract class GameTest : IDisposable
             Do("wait 0.5");
         }
         Assert.NotNull(Game.Find("FightResult(Clone)"));
+    }
+
+    // The name of the sprite on the object's Image.
+    protected string Sprite(string path)
+    {
+        return Game.Find(path).GetComponent<Image>().sprite?.name;
     }
 
     protected string Shown()

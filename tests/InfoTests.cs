@@ -8,16 +8,10 @@ public class InfoTests : GameTest
     static readonly string[] Stats = { "hp", "mp", "attack", "defend", "avoid", "hitOk", "drugOut", "useDrug", "luck", "blood", "rebound" };
     static readonly string[] Labels = { "气血", "内力", "伤害", "防护", "身法", "精准", "御毒", "带毒", "运气", "嗜血", "反伤" };
 
-    // Main's infoBtn; the scene's Start runs in the frame after the load.
     void OpenInfo()
     {
-        Do("click infoBtn", "wait 0.1");
+        Do("click infoBtn");
         Assert.Equal("Info", EngineHost.CurrentScene);
-    }
-
-    string Sprite(string path)
-    {
-        return Game.Find(path).GetComponent<Image>().sprite?.name;
     }
 
     [Fact]

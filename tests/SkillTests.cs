@@ -15,16 +15,10 @@ public class SkillTests : GameTest
         }
     }
 
-    // Main's skillBtn; the scene's Start runs in the frame after the load.
     void OpenSkills()
     {
-        Do("click skillBtn", "wait 0.1");
+        Do("click skillBtn");
         Assert.Equal("Skill", EngineHost.CurrentScene);
-    }
-
-    string Sprite(string path)
-    {
-        return Game.Find(path).GetComponent<Image>().sprite?.name;
     }
 
     [Fact]
