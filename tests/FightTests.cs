@@ -90,6 +90,28 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void FriendlySkillForOneAsksWhichFriendGetsIt()
+    {
+        NewPlayer();
+        PlayerPrefs.SetInt("playermp", 500);
+        UtilityFunc.UpSkillLevel(9);
+        UtilityFunc.UseSkill(-1, 9);
+        UtilityFunc.AddFriend(3);
+        UtilityFunc.PutRoleToTeam(3, 2);
+        Do("click mapBtn", "click MapCell(Clone)", "click mainBtn", "wait 0.5");
+        RoleState friend = Role("role3");
+
+        // 金钟罩 shields one of the player's side: a choice button stands over each living one.
+        Do("click Skills/9");
+        Assert.Equal(2, Count("RoleChoose(Clone)"));
+        Assert.Equal(0, friend.Shield);
+        Do("click RoleChoose(Clone)/btn#2");
+        Assert.Null(Game.Find("RoleChoose(Clone)"));
+        Assert.Equal(1, friend.Shield);
+        Assert.Equal(new[] { "Images/Gif/gifShield" }, States(friend));
+    }
+
+    [Fact]
     public void ChapterLevelsOpenInTurnAndTheLastOpensTheNextChapter()
     {
         NewPlayer();
