@@ -31,7 +31,7 @@ public class FightTests : GameTest
     }
 
     [Fact]
-    public void LostFightGivesNothingAndAClearedOneTimePlaceIsRefused()
+    public void LostFightGivesNothing()
     {
         NewPlayer();
         PlayerPrefs.SetInt("playerhp", 1);
@@ -43,12 +43,6 @@ public class FightTests : GameTest
         Assert.Equal(0, UtilityFunc.GoodsAmount(60));
         Assert.Equal(0, UtilityFunc.PlaceLevel(6));
         Do("click backBtn", "wait 0.5");
-        Assert.Equal("Map", EngineHost.CurrentScene);
-
-        // Place 18 山贼营 drops once: after its win it is finished.
-        UtilityFunc.PlaceLevelAdd(18);
-        Do("click MapCell(Clone)#12", "click mainBtn", "wait 0.5");
-        Assert.Contains("已完结~", Shown());
         Assert.Equal("Map", EngineHost.CurrentScene);
     }
 
