@@ -24,7 +24,7 @@ public class FoundationTests : GameTest
         Assert.NotNull(data.jsonMenpaiArr);
         Assert.NotNull(data.jsonCVArr);
         List<string> tables = new List<string>();
-        using (SqliteConnection db = new SqliteConnection("data source=thathero0.db"))
+        using (SqliteConnection db = new SqliteConnection(UtilityFunc.PreDbPathName()))
         {
             db.Open();
             SqliteCommand cmd = db.CreateCommand();
