@@ -7,14 +7,7 @@ public class FriendsTests : GameTest
     // The card (FRoleOC) of a role on the Friends screen as a host name; -1 is the player.
     string Card(int id)
     {
-        for (int n = 1; Game.Find("FriendRect(Clone)#" + n) != null; n++)
-        {
-            if (Game.Find("FriendRect(Clone)#" + n).GetComponent<FRoleOC>().ids == id)
-            {
-                return "FriendRect(Clone)#" + n;
-            }
-        }
-        return "none";
+        return Nth<FRoleOC>("FriendRect(Clone)", r => r.ids, id);
     }
 
     static void Befriend(int id, int level)

@@ -43,6 +43,15 @@ public abstract class GameTest : IDisposable
         Assert.Equal("Main", EngineHost.CurrentScene);
     }
 
+    // NAME#n of the first active NAME whose T has that id; NAME#0 (nothing) if none.
+    protected string Nth<T>(string name, Func<T, int> ids, int id) where T : Component
+    {
+        GameObject go;
+        for (int n = 1; (go = Game.Find(name + "#" + n)) != null; n++)
+            if (ids(go.GetComponent<T>()) == id) return name + "#" + n;
+        return name + "#0";
+    }
+
     // Normal attacks on the player's turns until the fight's result shows.
     protected void FightToResult()
     {

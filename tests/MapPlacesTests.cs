@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using U = UtilityFunc;
@@ -6,15 +5,6 @@ using U = UtilityFunc;
 // The map's places: complex places, NPC quests and the story's tasks on the map.
 public class MapPlacesTests : GameTest
 {
-    // NAME#n of the first active NAME whose T has that id; NAME#0 (nothing) if none.
-    string Nth<T>(string name, Func<T, int> ids, int id) where T : Component
-    {
-        GameObject go;
-        for (int n = 1; (go = Game.Find(name + "#" + n)) != null; n++)
-            if (ids(go.GetComponent<T>()) == id) return name + "#" + n;
-        return name + "#0";
-    }
-
     string Cell(int id) => Nth<MapCellOC>("MapCell(Clone)", c => c.ids, id);
     string Tile(int goods) => Nth<GoodsOC>("GoodsRect(Clone)", g => g.ids, goods);
     bool Shows(int place) => Game.Find(Cell(place)) != null;
