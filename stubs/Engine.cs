@@ -627,7 +627,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live)
                 if (mb.started && !mb.destroyed && mb.go.activeInHierarchy) Send(mb, "Update");
 
-            StopInactiveCoroutines();
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (co.done) continue;
