@@ -183,7 +183,7 @@ public static class Assets
 
             // Main: bag, config, story book, role book
             case "BagView":
-                t = Template(name, typeof(BagOC));
+                t = Tagged(Template(name, typeof(BagOC)));
                 Child(t, "GoodsSV/Content");
                 return t;
             case "GoodsRect": return Template(name, typeof(GoodsOC), Img);

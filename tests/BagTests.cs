@@ -70,13 +70,15 @@ public class BagTests : GameTest
         Assert.Equal(70, Pref("playermoney"));
         Assert.Equal(2, UtilityFunc.GoodsAmount(1));
         Assert.DoesNotContain("GoodsDetail(Clone)", Shown());
-        Do("click GoodsRect(Clone)#1", "click sellAllBtn", "click RightBtn");
+        Do("click goodsBtn", "click GoodsRect(Clone)#1", "click sellAllBtn", "click RightBtn");
         Assert.Equal(210, Pref("playermoney"));
         Assert.Equal(0, UtilityFunc.GoodsAmount(1));
         Assert.Contains("ShowTipText(Clone)/Tip: 铜钱 +140", Shown());
+        Do("click goodsBtn"); // reopened, the bag shows the save
+        Assert.Equal(new[] { "长拳谱", "洗髓丹" }, Tiles());
 
         // 洗髓丹 is priced in gold: 5 / 2 = 2 each.
-        Do("click GoodsRect(Clone)#3", "click sellAllBtn", "click RightBtn");
+        Do("click GoodsRect(Clone)#2", "click sellAllBtn", "click RightBtn");
         Assert.Equal(4, Pref("playergold"));
         Assert.Equal(210, Pref("playermoney"));
         Assert.Equal(0, UtilityFunc.GoodsAmount(41));
@@ -117,18 +119,18 @@ public class BagTests : GameTest
         Assert.DoesNotContain("恭喜习得", Shown());
 
         // A known skill's book is used up and the level stays.
-        Do("click GoodsRect(Clone)#1", "click useBtn", "click RightBtn");
+        Do("click goodsBtn", "click GoodsRect(Clone)#1", "click useBtn", "click RightBtn");
         Assert.Equal(1, UtilityFunc.PlayerSkillLevel(1));
         Assert.Equal(0, UtilityFunc.GoodsAmount(20));
 
         // Use all three 强身丹: +150 body exp (100 more reaches the next level).
-        Do("click GoodsRect(Clone)#3", "click useAllBtn", "click RightBtn");
+        Do("click goodsBtn", "click GoodsRect(Clone)#1", "click useAllBtn", "click RightBtn");
         Assert.Equal(0, UtilityFunc.GoodsAmount(40));
         Assert.Equal(bodyLevel + 1, Pref("playerbodyLevel"));
         Assert.Equal(bodyValue + 150 - UtilityFunc.BodyUpExp(bodyLevel), Pref("playerbodyValue"));
 
         // 纯阳心法秘籍 is refused to a woman: no dialog, nothing changes.
-        Do("click GoodsRect(Clone)#4", "click useBtn");
+        Do("click goodsBtn", "click GoodsRect(Clone)#1", "click useBtn");
         Assert.Contains("Tip: 女子不可习！", Shown());
         Assert.DoesNotContain("Dialog(Clone)", Shown());
         Assert.Equal(1, UtilityFunc.GoodsAmount(72));
