@@ -72,7 +72,7 @@ public class FightingSC : MonoBehaviour
     /// </summary>
     private void UtilityWork()
     {
-        if (UtilityC.instance.prePlace>0)
+        if (UtilityC.instance!=null&&UtilityC.instance.prePlace>0)
         {
             int placeLevel=UtilityFunc.PlaceLevel(UtilityC.instance.prePlace);
             // Only places whose level is above 1 show the pre-battle saying.
@@ -400,7 +400,7 @@ public class FightingSC : MonoBehaviour
             // Front-row attackers (positions 1..5) first look for the living opponent in the same
             // slot. Any other case falls back to the first living opponent in list order. The slot
             // is looked up by standPos - 1, matching how InitRoles assigns stand points.
-            if (standPos <= 5 && UtilityC.instance.enemyTeam[standPos - 1] != 0)
+            if (standPos <= 5 && standPos <= UtilityC.instance.enemyTeam.Length && UtilityC.instance.enemyTeam[standPos - 1] != 0)
             {
                 for (int i = 0; i < enemiesList.Count; i++)
                 {
@@ -423,7 +423,7 @@ public class FightingSC : MonoBehaviour
         }
         else
         {
-            if (standPos <= 5 && UtilityC.instance.playerTeam[standPos - 1] != 0)//永远在判断
+            if (standPos <= 5 && standPos <= UtilityC.instance.playerTeam.Length && UtilityC.instance.playerTeam[standPos - 1] != 0)//永远在判断
             {
                 for (int i = 0; i < playersList.Count; i++)
                 {
@@ -831,7 +831,7 @@ public class FightingSC : MonoBehaviour
                 int ram = Random.Range(1, 100);
                 //只有一定等级随机性
                 bool atLeval = goods[3]==0||(goods[3] == 1 && UtilityFunc.PlaceLevel(place.ids)==0);
-                if (ram<goods[0])
+                if (atLeval&&ram<goods[0])
                 {
                     fightResultCS1.AddGoods(goods[1], goods[2]);
                 }
@@ -1121,15 +1121,15 @@ public class FightingSC : MonoBehaviour
         else
         {
             //单体目标选取
-            if (skill.toFriend)
+            if (skill.toFriend && attackRole.type != RoleType.RoleTyeEnemy)
             {
-                // A single-target friendly skill waits for a click. SkillWork and RoundResult run
-                // only once a target is chosen.
+                // A player side's single-target friendly skill waits for a click. SkillWork and
+                // RoundResult run only once a target is chosen. An enemy's goes to the enemy itself.
                 ChooseFriendToUseSkill(skillID);
             }
             else
             {
-                beSkilledRoles.Add(defendRole);
+                beSkilledRoles.Add(skill.toFriend ? attackRole : defendRole);
                 SkillWork(skillID, beSkilledRoles);
             }
         }

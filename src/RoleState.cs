@@ -217,12 +217,12 @@ public class RoleState : MonoBehaviour {
     {
         if (newMp == 0)
         {
-            // The mana bar is hidden at 0 and is never shown again here, even if mana is restored
-            // later.
+            // The mana bar is hidden at 0 and shown again once mana is restored.
             mpLine.gameObject.SetActive(false);
         }
         else
         {
+            mpLine.gameObject.SetActive(true);
             mpLine.localScale = new Vector3((float)newMp / originMp, 1, 1);
         }
     }

@@ -106,6 +106,44 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void EnemyFriendlySkillForOneGoesToItsOwnSide()
+    {
+        NewPlayer();
+        // 小混混 knows only 金钟罩, moves first and lasts: its own turn shields its side, with no choice asked.
+        Role six = FileC.instance.jsonRoleArr[6];
+        six.skillList = "9";
+        six.avoid = 1;
+        six.hp = 1000;
+        Do("click mapBtn", "wait 1", "click MapCell(Clone)", "click mainBtn", "wait 0.5");
+        RoleState enemy = Role("role6");
+        for (int i = 0; i < 40 && enemy.Shield == 0 && Game.Find("RoleChoose(Clone)") == null; i++)
+        {
+            if (Game.Find("Skills/Btn1") != null) Do("click Skills/Btn1");
+            Do("wait 0.5");
+        }
+        Assert.Null(Game.Find("RoleChoose(Clone)"));
+        Assert.Equal(new[] { "Images/Gif/gifShield" }, States(enemy));
+        Assert.Empty(States(Role("role-1")));
+    }
+
+    [Fact]
+    public void TeamArraysShorterThanTheOtherSideFightOn()
+    {
+        // The player at slot 3 faces a two-entry enemy array.
+        NewPlayer();
+        PlayerPrefs.SetInt("playerteampoint", 3);
+        UtilityFunc.GoToFight(new[] { 6, 7 }, 6);
+        Do("wait 0.5");
+        FightToResult();
+        // An enemy at slot 3 (青竹掌门, who moves first) faces a one-entry player team.
+        Do("click backBtn", "wait 0.5");
+        UtilityFunc.GoToFight(new[] { 0, 0, 10 }, 6);
+        UtilityC.instance.playerTeam = new[] { -1 };
+        Do("wait 0.5");
+        FightToResult();
+    }
+
+    [Fact]
     public void ChapterLevelsOpenInTurnAndTheLastOpensTheNextChapter()
     {
         NewPlayer();
