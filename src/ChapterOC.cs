@@ -30,10 +30,10 @@ public class ChapterOC : MonoBehaviour,IPointerClickHandler
         int playLevel = PlayerPrefs.GetInt("playerTxdyChapterLevel");
         int fightersAmount = UtilityFunc.StringToStringArray(chapter.fighters).Length;
         // The current chapter and later ones show progress as the next level out of the group
-        // count; this also applies to chapters past the current one.
+        // count; a chapter past the current one starts at its first level.
         if (chapterID >= playChapter)
         {
-            levelText.text = "关卡:" + (playLevel + 1) + "/" + fightersAmount;
+            levelText.text = "关卡:" + ((chapterID == playChapter ? playLevel : 0) + 1) + "/" + fightersAmount;
         }
         else
         {

@@ -32,15 +32,15 @@ public class ChapterRolesOC : MonoBehaviour,IPointerClickHandler
         int playChapter = PlayerPrefs.GetInt("playerTxdyChapter");
         int playLevel = PlayerPrefs.GetInt("playerTxdyChapterLevel");
 
-        // In the current and later chapters the group at the player's level is marked as next, and
-        // later groups are locked; earlier chapters keep every group open.
+        // In the current chapter the group at the player's level is marked as next, and later
+        // groups are locked; later chapters lock every group; earlier chapters keep every group open.
         if (chapterIds >= playChapter)
         {
-            if (level == playLevel)
+            if (level == playLevel && chapterIds == playChapter)
             {
                 bgImg.sprite = Resources.Load("Images/Bg/num_bg2", typeof(Sprite)) as Sprite;
             }
-            else if (level > playLevel)
+            else if (level > playLevel || chapterIds > playChapter)
             {
                 canFight = false;
                 bgImg.sprite = Resources.Load("Images/Bg/num_bg3", typeof(Sprite)) as Sprite;

@@ -145,6 +145,19 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void ChapterPastTheCurrentOneIsLockedFromItsFirstLevel()
+    {
+        NewPlayer();
+        Do("click JHBtn", "wait 0.5");
+        Game.Find("Chapter(Clone)").GetComponent<ChapterOC>().InitView(1);
+        Do("click Chapter(Clone)");
+        Assert.Equal("Images/Bg/num_bg3", Sprite("ChapterRoles(Clone)/bgImg"));
+        Do("click ChapterRoles(Clone)", "wait 0.5");
+        Assert.Contains("请先通过前面的关卡", Shown());
+        Assert.Equal("JiangHu", EngineHost.CurrentScene);
+    }
+
+    [Fact]
     public void ClearedChapterIsSweptForCopperAndRefusedOtherwise()
     {
         NewPlayer();
