@@ -427,7 +427,7 @@ public class MapSC : MonoBehaviour {
 			string[] storyData = UtilityFunc.StringToStringArray (story.button);
 			//答过的人不再回答
 			for (int i = 3; i < storyData.Length; i++) {
-				if (placeID == int.Parse (storyData [i])) {
+				if (placeID == int.Parse (storyData [i]) && PlayerPrefs.GetInt ("playerManyRoles" + story.ids + "_" + placeID) == 0) {
 					btnStr = storyData [2];
 					break;
 				}
@@ -505,6 +505,7 @@ public class MapSC : MonoBehaviour {
 			string[] prizes = UtilityFunc.StringToStringArray (story.button);
 			taskBtn.gameObject.SetActive (false);
 			UtilityFunc.ChangeGoods (int.Parse (prizes [0]), int.Parse (prizes [1]));
+			PlayerPrefs.SetInt ("playerManyRoles" + story.ids + "_" + selectedCellID, 1);
 
 
 			UtilityFunc.ShowTip ("恭喜", "获得了 " + UtilityFunc.GoodsName (int.Parse (prizes [0])) + " +" + int.Parse (prizes [1]), GameObject.Find ("View").transform);

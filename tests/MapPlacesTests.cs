@@ -296,6 +296,10 @@ public class MapPlacesTests : GameTest
         SetStory(6);
         Select(8);
         Do("click taskBtn");
+        // One who answered does not answer again.
+        Select(8);
+        Assert.Null(Game.Find("taskBtn"));
+        Assert.Equal(1, Has(61));
         Select(20);
         Do("click taskBtn");
         Assert.Equal((6, 2), (Story, Has(61)));
