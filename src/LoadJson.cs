@@ -315,6 +315,7 @@ public class LoadJson
             return default(T);
         }
         string jsonStr = sr.ReadToEnd();
+        sr.Close();
         if (jsonStr.Length > 0)
         {
             return JsonUtility.FromJson<T>(jsonStr);

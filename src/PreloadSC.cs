@@ -119,6 +119,7 @@ public class PreloadSC : MonoBehaviour
             DbAccess db = new DbAccess(UtilityFunc.PreDbPathName());
             db.CreateTable("fight", new string[] { "ids", "gentle", "lose", "win" },
                new string[] { "INTEGER", "INTEGER", "INTEGER", "INTEGER" });
+            db.CloseSqlConnection();
             PlayerPrefs.SetInt("versionKey", 2);
             PlayerPrefs.Save();
             Debug.Log("addNew");
