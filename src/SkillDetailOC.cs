@@ -163,6 +163,11 @@ public class SkillDetailOC : MonoBehaviour
     {
         int upWXD = UtilityFunc.WXDtoUpSkill(ids, level);
         int haveWXD = PlayerPrefs.GetInt("playerWXD");
+        if (haveWXD < upWXD)
+        {
+            UtilityFunc.ShowTipText("武学点不足！");
+            return;
+        }
 
         UtilityFunc.LevelUpGif();
        

@@ -60,13 +60,25 @@ public class SkillTests : GameTest
 
         Do("click upBtn");
         Assert.Equal(2, UtilityFunc.PlayerSkillLevel(13));
-        // SkillDetailOC.UpLevel wrote haveWXD + upWXD: the upgrade gave its cost.
+        // The cost is taken from the points, not added to them.
         Assert.Equal(880, Pref("playerWXD"));
         Assert.True(Pref("playerattack") > attack);
         string shown = Shown();
         Assert.Contains("levelNumText: 2\n", shown);
         Assert.Contains("preHaveText: 当前拥有:880武学点\n", shown);
         Assert.Contains("upNeedText: 升级需要:200武学点\n", shown);
+    }
+
+    [Fact]
+    public void UpgradeWithTooFewPointsIsRefused()
+    {
+        PlayerPrefs.SetInt("playerWXD", 119);
+        Learn(13); // 纯阳心法: the first step costs 120
+        OpenSkills();
+        Do("click SkillRect(Clone)", "click upBtn");
+        Assert.Contains("武学点不足！", Shown());
+        Assert.Equal(1, UtilityFunc.PlayerSkillLevel(13));
+        Assert.Equal(119, Pref("playerWXD"));
     }
 
     [Fact]
