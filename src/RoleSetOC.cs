@@ -91,9 +91,8 @@ public class RoleSetOC : MonoBehaviour
         PlayerPrefs.SetInt("playerbodyType", 0);
         maleCheck.SetActive(true);
         femaleCheck.SetActive(false);
-        // The portrait path comes from the stored "playerborn", not from playerBornPlace. It can
-        // differ from the dropdown if a value is left over from earlier PlayerPrefs.
-        portraitImage.sprite = Resources.Load("Images/born/born" + PlayerPrefs.GetInt("playerborn") + "sex" + sex, typeof(Sprite)) as Sprite;
+        // The portrait follows the dropdown's choice.
+        portraitImage.sprite = Resources.Load("Images/born/born" + playerBornPlace + "sex" + sex, typeof(Sprite)) as Sprite;
     }
 
     private void IsFemale()
@@ -103,7 +102,7 @@ public class RoleSetOC : MonoBehaviour
         PlayerPrefs.SetInt("playerbodyType", 1);
         maleCheck.SetActive(false);
         femaleCheck.SetActive(true);
-        portraitImage.sprite = Resources.Load("Images/born/born" + PlayerPrefs.GetInt("playerborn") + "sex" + sex, typeof(Sprite)) as Sprite;
+        portraitImage.sprite = Resources.Load("Images/born/born" + playerBornPlace + "sex" + sex, typeof(Sprite)) as Sprite;
     }
     /// <summary>
     /// 设置角色数据
@@ -125,6 +124,10 @@ public class RoleSetOC : MonoBehaviour
         PlayerPrefs.SetString("playername", nameInput.text);
         PlayerPrefs.SetInt("playerteampoint", 1);
         PlayerPrefs.SetInt("playerpreplace", 0);
+        // The shown choices are saved even when left at their defaults, so no earlier value stays.
+        PlayerPrefs.SetInt("playerborn", playerBornPlace);
+        PlayerPrefs.SetInt("playersex", sex);
+        PlayerPrefs.SetInt("playerbodyType", sex);
         // The stats must be written before Save so that they persist together with the name.
         BodyDataSetting(playerBornPlace);
         PlayerPrefs.Save();
@@ -133,8 +136,7 @@ public class RoleSetOC : MonoBehaviour
         {
             PlayerPrefs.SetInt("firstlaunch", 1);
         }
-        // Dialog reads "playerborn" and "playersex", so if neither selection was touched on this
-        // screen, it uses whatever PlayerPrefs already held (0 when the keys were never set).
+        // Dialog reads the "playerborn" and "playersex" saved above.
         Dialog();
     }
     /// <summary>

@@ -80,6 +80,18 @@ public class LaunchTests : GameTest
     }
 
     [Fact]
+    public void DefaultChoicesReplaceEarlierPrefs()
+    {
+        // Left by an earlier visit to the screen: born 2, female.
+        PlayerPrefs.SetInt("playerborn", 2);
+        PlayerPrefs.SetInt("playersex", 1);
+        PlayerPrefs.SetInt("playerbodyType", 1);
+        Do("wait 3", "type NameInput 张三", "click StartBtn", "wait 0.1");
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { Pref("playerborn"), Pref("playersex"), Pref("playerbodyType") });
+        Assert.Contains("ShowUpText(Clone): " + FileC.instance.jsonBornArr[0].maleText.Split('；')[0], Shown());
+    }
+
+    [Fact]
     public void EmptyOrLongNameShowsATipAndSavesNothing()
     {
         Do("wait 3", "click StartBtn");
