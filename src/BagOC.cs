@@ -50,7 +50,7 @@ public class BagOC : MonoBehaviour {
         Debug.Log("height:"+height);
 
         // Only grows the scroll content when the rows overflow the 440-unit view; shorter lists
-        // keep the prefab's size.
+        // keep the view's size, which ShowGoodsByType puts back.
         if (height > bagContentH)
         {
             Debug.Log("height:" + height);
@@ -156,6 +156,10 @@ public class BagOC : MonoBehaviour {
         {
             Destroy(goods.gameObject);
         }
+        // A longer list shown before may have grown and shifted the content.
+        RectTransform content = gameObject.transform.Find(contentPath).GetComponent<RectTransform>();
+        content.anchoredPosition = new Vector2(0, 0);
+        content.sizeDelta = new Vector2(content.rect.width, bagContentH);
         List<DbGoods> goodsList = null;
 
         // An unknown type leaves goodsList null, and AddGoods then returns without adding

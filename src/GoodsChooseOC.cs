@@ -22,8 +22,8 @@ public class GoodsChooseOC : MonoBehaviour {
         if(goodsAmount == 0){
             return;
         }
-        // Four goods per row, always rounded up by one extra row: 8 goods make 3 rows, 5 make 2.
-        int rowAmount = goodsAmount/4 + 1;
+        // Four goods per row, rounded up: 8 goods make 2 rows, 9 make 3.
+        int rowAmount = (goodsAmount + 3)/4;
 
         float contentH = (goodsH + goodsGap) * rowAmount;
 

@@ -134,6 +134,10 @@ public class RoleDetailOC : MonoBehaviour
         skillBtn0.gameObject.SetActive(true);
         skillBtn1.gameObject.SetActive(true);
         skillBtn2.gameObject.SetActive(true);
+        // The listeners of an earlier call hold the old skill levels.
+        skillBtn0.onClick.RemoveAllListeners();
+        skillBtn1.onClick.RemoveAllListeners();
+        skillBtn2.onClick.RemoveAllListeners();
         int roleID = role.ids;
         int[] skillArr = UtilityFunc.StringToIntArray(role.skillList);
         // Before befriending, skill names are only listed as text and cannot be opened. The text

@@ -57,9 +57,8 @@ public class SoundRoleNameViewOC : MonoBehaviour
         s.Append(contentRT.DOLocalMoveY(height / 2 - (contentH / 2), 118f));
         pauseBtn.onClick.AddListener(() =>
         {
-            // Pauses every DOTween tween in the game, not just this scroll. The button is removed,
-            // so it works only once.
-            DOTween.PauseAll();
+            // Pauses only this scroll. The button is removed, so it works only once.
+            s.Pause();
             Destroy(pauseBtn.transform.gameObject);
         });
     }

@@ -127,6 +127,11 @@ namespace DG.Tweening
         public static Sequence AppendInterval(this Sequence s, float interval) { s.Interval(interval); return s; }
     }
 
+    public static class TweenExtensions
+    {
+        public static T Pause<T>(this T t) where T : Tween { t.paused = true; return t; }
+    }
+
     public static class ShortcutExtensions
     {
         internal static Tweener Make(UnityEngine.Object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end)
