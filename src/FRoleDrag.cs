@@ -36,7 +36,7 @@ public class FRoleDrag : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         //检查是否碰撞到
         int pos = 0;
-        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel/TeamHitPlace");
+        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel").transform.Find("TeamHitPlace").gameObject;
         HitRectOC[] allHit = hitPlaces.GetComponentsInChildren<HitRectOC>();
         for (var i = 0; i < allHit.Length; i++)
         {
@@ -99,7 +99,7 @@ public class FRoleDrag : MonoBehaviour, IDragHandler, IEndDragHandler
         gameObject.transform.SetParent(GameObject.Find("View/Canvas/Panel/FriendsSV/Viewport/Content").transform);
 
         RectTransform rtX = gameObject.GetComponent<RectTransform>();
-        rtX.DOLocalMove(gameObject.GetComponent<FRoleOC>().oldPosition, 0.5f);
+        rtX.DOMove(gameObject.GetComponent<FRoleOC>().oldPosition, 0.5f);
 
         Debug.Log("BackToRest");
     }
@@ -113,11 +113,11 @@ public class FRoleDrag : MonoBehaviour, IDragHandler, IEndDragHandler
     //改变hitRect的显示或隐藏
     private void ChangeHitRectState(bool enable)
     {
-        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel/TeamHitPlace");
+        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel").transform.Find("TeamHitPlace").gameObject;
         hitPlaces.SetActive(enable);
         if (!enable)
         {
-            HitRectOC[] allHit = hitPlaces.GetComponentsInChildren<HitRectOC>();
+            HitRectOC[] allHit = hitPlaces.GetComponentsInChildren<HitRectOC>(true);
             foreach(var e in allHit)
             {
                 e.touch_in = false;

@@ -197,11 +197,13 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
 
     void CancelLongPressWork(){
         Debug.Log("cancel long");
-        //显示透明度
+        //恢复不透明
         Image roleImg = gameObject.GetComponent<Image>();
         Color temp = Color.white;
-        temp.a = 0;
+        temp.a = 1;
         roleImg.color = temp;
+        bgImg.gameObject.SetActive(true);
+        ChooseImg.gameObject.SetActive(false);
 
         if(inTeamPoint == 0){
             //挂回原处

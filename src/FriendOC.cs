@@ -155,7 +155,7 @@ public class FriendOC : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
 
         RectTransform rtX = gameObject.GetComponent<RectTransform>();
         Debug.Log("再次显示：x:" + oldPositionV.x + " y:" + oldPositionV.y);
-        rtX.DOLocalMove(oldPositionV, 0.5f);
+        rtX.DOMove(oldPositionV, 0.5f);
 
         Debug.Log("BackToRest");
     }
@@ -169,11 +169,11 @@ public class FriendOC : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     //改变hitRect的显示或隐藏
     private void ChangeHitRectState(bool enable)
     {
-        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel/TeamHitPlace");
+        GameObject hitPlaces = GameObject.Find("View/Canvas/Panel").transform.Find("TeamHitPlace").gameObject;
         hitPlaces.SetActive(enable);
         if (!enable)
         {
-            HitRectOC[] allHit = hitPlaces.GetComponentsInChildren<HitRectOC>();
+            HitRectOC[] allHit = hitPlaces.GetComponentsInChildren<HitRectOC>(true);
             foreach (var e in allHit)
             {
                 e.touch_in = false;

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 // Companions: the team screen, rearranging it, role details, befriending, gifts, duels.
@@ -8,6 +10,18 @@ public class FriendsTests : GameTest
     string Card(int id)
     {
         return Nth<FRoleOC>("FriendRect(Clone)", r => r.ids, id);
+    }
+
+    // New objects along path under parent; the last one.
+    static Transform Put(string path, Transform parent)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent);
+            parent = go.transform;
+        }
+        return parent;
     }
 
     static void Befriend(int id, int level)
@@ -94,6 +108,47 @@ public class FriendsTests : GameTest
         Assert.Equal(3, Pref("playerteampoint"));
         Assert.Equal(new[] { 0, 0, -1, 0, 0, 0, 0, 0, 0, 0 }, UtilityC.instance.playerTeam);
         Assert.Contains("View/FriendsSV/FriendsRect/FriendRect(Clone)/Name: 阿福", Shown());
+        // A long press released without a drag leaves the card as it was.
+        FRoleOC player = Game.Find(Card(-1)).GetComponent<FRoleOC>();
+        PointerEventData press = new PointerEventData(null);
+        ExecuteEvents.Execute(player.gameObject, press, ExecuteEvents.pointerDownHandler);
+        Do("wait 1");
+        ExecuteEvents.Execute(player.gameObject, press, ExecuteEvents.pointerUpHandler);
+        Assert.Equal(1f, player.GetComponent<Image>().color.a);
+        Assert.True(player.bgImg.gameObject.activeSelf);
+        Assert.False(player.ChooseImg.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void OldDragCardsSlideBackClearSlotsAndDragAgain()
+    {
+        NewPlayer();
+        Do("click friendsBtn", "wait 0.1");
+        // The older layout that FriendOC and FRoleDrag look up under View/Canvas/Panel; the list
+        // content sits off the origin, so a world position differs from a local one.
+        Transform panel = Put("Canvas/Panel", Game.Find("View").transform);
+        Put("TeamView", panel);
+        Transform content = Put("FriendsSV/Viewport/Content", panel);
+        content.position = new Vector3(3, -2, 0);
+        HitRectOC hit = Put("TeamHitPlace/Hit1", panel).gameObject.AddComponent<HitRectOC>();
+        hit.point = 1;
+        Transform friend = Put("OldFriend", content);
+        friend.gameObject.AddComponent<FriendOC>();
+        friend.localPosition = new Vector3(1, 1, 0);
+        Transform role = Put("OldRole", content);
+        role.gameObject.AddComponent<FRoleOC>();
+        role.gameObject.AddComponent<FRoleDrag>();
+        role.localPosition = new Vector3(2, 1, 0);
+        Vector3 friendRest = friend.position, roleRest = role.position;
+        // A drop on a slot hides the drop areas, and no slot keeps the pointer.
+        Do("drag OldRole Panel/TeamHitPlace/Hit1", "wait 1");
+        Assert.False(hit.touch_in);
+        // Dropped outside the slots (the areas hidden), a card slides back to where it was.
+        Do("drag OldFriend FriendsSV", "wait 1");
+        Assert.Equal(friendRest, friend.position);
+        Do("drag OldFriend FriendsSV", "drag OldRole FriendsSV", "wait 1");
+        Assert.Equal(friendRest, friend.position);
+        Assert.Equal(roleRest, role.position);
     }
 
     [Fact]
