@@ -362,7 +362,7 @@ public static class Assets
     }
 
     // The object at path A/B/C under parent, made where missing; the components go on the last one.
-    static GameObject Child(GameObject parent, string path, params Type[] components)
+    public static GameObject Child(GameObject parent, string path, params Type[] components)
     {
         GameObject go = parent;
         foreach (string part in path.Split('/'))

@@ -12,18 +12,6 @@ public class FriendsTests : GameTest
         return Nth<FRoleOC>("FriendRect(Clone)", r => r.ids, id);
     }
 
-    // New objects along path under parent; the last one.
-    static Transform Put(string path, Transform parent)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent);
-            parent = go.transform;
-        }
-        return parent;
-    }
-
     static void Befriend(int id, int level)
     {
         UtilityFunc.AddFriend(id);
@@ -126,18 +114,15 @@ public class FriendsTests : GameTest
         Do("click friendsBtn", "wait 0.1");
         // The older layout that FriendOC and FRoleDrag look up under View/Canvas/Panel; the list
         // content sits off the origin, so a world position differs from a local one.
-        Transform panel = Put("Canvas/Panel", Game.Find("View").transform);
-        Put("TeamView", panel);
-        Transform content = Put("FriendsSV/Viewport/Content", panel);
-        content.position = new Vector3(3, -2, 0);
-        HitRectOC hit = Put("TeamHitPlace/Hit1", panel).gameObject.AddComponent<HitRectOC>();
+        GameObject panel = Assets.Child(Game.Find("View"), "Canvas/Panel");
+        Assets.Child(panel, "TeamView");
+        GameObject content = Assets.Child(panel, "FriendsSV/Viewport/Content");
+        content.transform.position = new Vector3(3, -2, 0);
+        HitRectOC hit = Assets.Child(panel, "TeamHitPlace/Hit1", typeof(HitRectOC)).GetComponent<HitRectOC>();
         hit.point = 1;
-        Transform friend = Put("OldFriend", content);
-        friend.gameObject.AddComponent<FriendOC>();
+        Transform friend = Assets.Child(content, "OldFriend", typeof(FriendOC)).transform;
         friend.localPosition = new Vector3(1, 1, 0);
-        Transform role = Put("OldRole", content);
-        role.gameObject.AddComponent<FRoleOC>();
-        role.gameObject.AddComponent<FRoleDrag>();
+        Transform role = Assets.Child(content, "OldRole", typeof(FRoleOC), typeof(FRoleDrag)).transform;
         role.localPosition = new Vector3(2, 1, 0);
         Vector3 friendRest = friend.position, roleRest = role.position;
         // A drop on a slot hides the drop areas, and no slot keeps the pointer.
