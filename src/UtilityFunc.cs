@@ -1892,11 +1892,10 @@ public class UtilityFunc : MonoBehaviour
     public static void ChangeEquipToZero(int star)
     {
         DbAccess dbAccess = new DbAccess(PreDbPathName());
-        int i;
-        i = 0;
+        int equipType = 0;
         // type 0 is compared as a raw number. Rows are zeroed, not deleted, so ChangeGoods later
         // updates them rather than inserting.
-        dbAccess.UpdateWhere("goods", new string[] { "num" }, new string[] { "0" }, new string[] { "type", "star" }, new string[] { "=", "=" }, new string[] { i.ToString(), star.ToString() });
+        dbAccess.UpdateWhere("goods", new string[] { "num" }, new string[] { "0" }, new string[] { "type", "star" }, new string[] { "=", "=" }, new string[] { equipType.ToString(), star.ToString() });
         dbAccess.CloseSqlConnection();
     }
     #endregion 
