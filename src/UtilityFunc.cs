@@ -1500,7 +1500,7 @@ public class UtilityFunc : MonoBehaviour
         GameObject[] gameObjArr = GameObject.FindGameObjectsWithTag("AddThing");
         foreach (GameObject gameObj in gameObjArr)
         {
-            Destroy(gameObj.gameObject);
+            Destroy(gameObj);
         }
     }
     #endregion 
