@@ -136,11 +136,11 @@ public class UtilityFunc : MonoBehaviour
     {
         if (boolValue)
         {
-            PlayerPrefs.SetInt(prefKey, 1);
+            PlayerPrefs.SetInt(prefKey, WORDS.Pref_Bool_True);
         }
         else
         {
-            PlayerPrefs.SetInt(prefKey, 0);
+            PlayerPrefs.SetInt(prefKey, WORDS.Pref_Bool_False);
         }
     }
 
@@ -152,7 +152,7 @@ public class UtilityFunc : MonoBehaviour
     {
         // Only a stored 1 counts as true. A missing key reads as 0, so the sound toggles start off
         // until set.
-        return PlayerPrefs.GetInt(prefKey) == 1;
+        return PlayerPrefs.GetInt(prefKey) == WORDS.Pref_Bool_True;
     }
     #endregion
 
@@ -287,7 +287,7 @@ public class UtilityFunc : MonoBehaviour
         rebound += allGoods[weaponID].rebound + allGoods[treasure1].rebound + allGoods[treasure2].rebound + allGoods[clothesID].rebound;
 
         // 考虑装备增伤
-        if (weaponID == 93)
+        if (weaponID == WORDS.ID_goods_wushuangdao)
         {
             // This runs before the skill multipliers below, so the bonus is scaled by them as
             // well.
@@ -351,7 +351,7 @@ public class UtilityFunc : MonoBehaviour
     {
         int retRate = 0;
         // Every other equipment id returns 0.
-        if (equipID == 93)
+        if (equipID == WORDS.ID_goods_wushuangdao)
         {
             int playerHonor = PlayerPrefs.GetInt("playerhonor");
             // One percentage point for every 100 reputation, using integer division that truncates
@@ -1242,7 +1242,7 @@ public class UtilityFunc : MonoBehaviour
     {
         // Levelling stops at level 500: at or above it no experience is stored and the method
         // reports no level-up.
-        if (PlayerPrefs.GetInt("playerlevel") >= 500) return false;//达到500级后不再增加经验
+        if (PlayerPrefs.GetInt("playerlevel") >= WORDS.Top_role_level) return false;//达到500级后不再增加经验
         int curExp = PlayerPrefs.GetInt("playerexp");
         bool upLevel = false;
         // 达到升级经验
@@ -1779,7 +1779,7 @@ public class UtilityFunc : MonoBehaviour
         {
             // Equipment sells for (star+1)*70. Example: 3-star sells for 280 and is bought for
             // 560. Other goods sell for half the price, truncated. Example: 15 sells for 7.
-            retNum = (goods.star + 1) * 70;
+            retNum = (goods.star + 1) * WORDS.Equip_perStar_price;
         }
         else
         {
@@ -1795,7 +1795,7 @@ public class UtilityFunc : MonoBehaviour
         Goods goods = FileC.instance.jsonGoodsArr[goodsIds];
         if (goods.type == GoodsType.GoodsTypeEquip)
         {
-            retNum = (goods.star + 1) * 70 * 2;
+            retNum = (goods.star + 1) * WORDS.Equip_perStar_price * 2;
         }
         else
         {
@@ -2011,12 +2011,12 @@ public class UtilityFunc : MonoBehaviour
         {
             // Skill i is unlocked from level 5*i on. Example with level 12: skills 1 and 2 are
             // added. Locked skills are still added when the companion's state is 10.
-            int addNum = level / (5 * i);
+            int addNum = level / (WORDS.Friend_upSkill_Levels * i);
             if (addNum > 0)
             {
                 retList.Add(skillList[i]);
             }
-            else if (FriendState(friendID) == 10)
+            else if (FriendState(friendID) == WORDS.Friend_State_Great)
             {
 
                 retList.Add(skillList[i]);
@@ -2051,10 +2051,10 @@ public class UtilityFunc : MonoBehaviour
         // Level/5, minus the position in the list, plus 1, capped at 9. Example: level 23 at index
         // 1 gives 4-1+1 = 4. There is no lower bound, so a low level with a late index can give 0
         // or less.
-        retNum = level / 5 - indexInSkill + 1;
-        if (retNum > 9)
+        retNum = level / WORDS.Friend_upSkill_Levels - indexInSkill + 1;
+        if (retNum > WORDS.Top_skill_level)
         {
-            retNum = 9;//技能等级最高为9级
+            retNum = WORDS.Top_skill_level;//技能等级最高为9级
         }
         return retNum;
     }
@@ -2548,9 +2548,9 @@ public class UtilityFunc : MonoBehaviour
     {
         Debug.Log("enemyIDs:" + enemyIds);
         // Id 95 is recorded under id 28.
-        if (enemyIds == 95)
+        if (enemyIds == WORDS.ID_role_dugushuai2)
         {
-            enemyIds = 28;
+            enemyIds = WORDS.ID_role_dugushuai;
         }
         Debug.Log("enemyIDshehe:" + enemyIds);
         DbAccess dbAccess = new DbAccess(PreDbPathName());
