@@ -237,15 +237,15 @@ public class FightingSC : MonoBehaviour
             roleState.blood = role.blood;
             roleState.rebound = role.rebound;
             // Roles 87 and 88 start the battle with an effect taken from skills 37 and 38.
-            if (roleState.ids==87)
+            if (roleState.ids==WORDS.ID_role_huangdi)
             {
-                Skill tempSkill= FileC.instance.jsonSkillArr[37];
+                Skill tempSkill= FileC.instance.jsonSkillArr[WORDS.ID_skill_hulongzhenqi];
                 roleState.Shield = tempSkill.baseNum;
                 roleState.AddState(AddStateType.AddStateTypeShield, tempSkill.baseNum);
             }
             else if (roleState.ids ==88)
             {
-                Skill tempSkill = FileC.instance.jsonSkillArr[38];
+                Skill tempSkill = FileC.instance.jsonSkillArr[WORDS.ID_skill_wanfaguizong];
                 roleState.reduceAttackedHP = tempSkill.baseNum;
                 roleState.AddState(AddStateType.AddStateTypeSpecial1, tempSkill.baseNum);
             }
@@ -734,13 +734,13 @@ public class FightingSC : MonoBehaviour
             return;
         }
         // Places 161 and 199 end with their own scene and skip every other reward.
-        if (UtilityC.instance.prePlace == 161)
+        if (UtilityC.instance.prePlace == WORDS.ID_place_icebox)
         {
             UtilityFunc.PlaceLevelAdd(UtilityC.instance.prePlace);
             StartCoroutine(ShowWinIceBox());
             return;
         }
-        else if (UtilityC.instance.prePlace == 199)
+        else if (UtilityC.instance.prePlace == WORDS.ID_place_hulongjiuwei)
         {
             UtilityFunc.PlaceLevelAdd(UtilityC.instance.prePlace);
             StartCoroutine(ShowCutHand());
@@ -753,7 +753,7 @@ public class FightingSC : MonoBehaviour
             // Each enemy of level L adds 6L exp, 15..24 of the second exp, 1..9 body exp and L *
             // (2..4) money. The int Random.Range excludes its upper bound. For example, two level
             // 10 enemies give 120 exp.
-            exp = exp+enemyLevel*6;
+            exp = exp+enemyLevel*WORDS.Exp_get_per_level;
             exp2 = exp2+Random.Range(15,25);
             bodyExp = bodyExp+Random.Range(1,10);
             money = money+enemyLevel*Random.Range(2,5);
@@ -841,7 +841,7 @@ public class FightingSC : MonoBehaviour
         Debug.Log("6");
         //胜利属性加成值也随着战斗而提升
         int fightRound = PlayerPrefs.GetInt("playerfightRound");//总场次大于某一个的时候，会掉落随机石头等道具
-        int giftType1 = (Random.Range(0, 2)!=0)?52:51;
+        int giftType1 = (Random.Range(0, 2)!=0)?WORDS.ID_wine:WORDS.ID_flower;
         // The base chance of one stone is (luck - 1)%. The checks below override it in order, so a
         // larger multiple wins. A total that is a multiple of 100, including 0, gives 5 stones.
         int giftAmount3 = (Random.Range(1,100) >= playerLuck) ? 0 : 1;
@@ -922,7 +922,7 @@ public class FightingSC : MonoBehaviour
     {
         UtilityFunc.ShowIceBoxGif();
         yield return new WaitForSeconds(1.6f);
-        UtilityFunc.ShowPrizeWithRole(77,"哈哈哈哈哈哈~~我终于可以去死了~！人终有一死，年轻人，趁活着的时候，好好的做你想做的事情！死亡不只是一个终点，同时也是一个警钟！",93,1);
+        UtilityFunc.ShowPrizeWithRole(WORDS.ID_role_huayixue,"哈哈哈哈哈哈~~我终于可以去死了~！人终有一死，年轻人，趁活着的时候，好好的做你想做的事情！死亡不只是一个终点，同时也是一个警钟！",WORDS.ID_goods_wushuangdao,1);
     }
     IEnumerator ShowCutHand()
     {
@@ -934,8 +934,8 @@ public class FightingSC : MonoBehaviour
     {
         UtilityFunc.ShowFullScreenMovie("ks2", "huangdia");
         yield return new WaitForSeconds(1.98f);
-        UtilityFunc.FriendStateChange(5, 1);//梅超风恢复
-        UtilityFunc.ShowPrizeWithRole(87,"我的手~！啊~~御医！御医呢~~死太监先快给我来包扎~~啊啊啊~~啊啊~~",52,10);
+        UtilityFunc.FriendStateChange(WORDS.ID_role_xiaobai, WORDS.Friend_State_Injail);//梅超风恢复
+        UtilityFunc.ShowPrizeWithRole(WORDS.ID_role_huangdi,"我的手~！啊~~御医！御医呢~~死太监先快给我来包扎~~啊啊啊~~啊啊~~",WORDS.ID_wine,10);
     }
     #endregion
     #region In fighting
@@ -1339,7 +1339,7 @@ public class FightingSC : MonoBehaviour
     {
         Skill skill= FileC.instance.jsonSkillArr[skillID];
         //如果使用移花接木的话，那么自己则需要损失50%的自己的生命值
-        if (skillID==29)
+        if (skillID==WORDS.ID_skill_wushuangjue)
         {
             // Skill 29 costs the caster half of its originHP.
             attackRole.Hp -= attackRole.originHP / 2;
@@ -1354,7 +1354,7 @@ public class FightingSC : MonoBehaviour
             float hpReduce = HPChangeByNormal(attackRole, roleState);
             string toShow = string.Empty;
 
-            if (skillID==29)
+            if (skillID==WORDS.ID_skill_wushuangjue)
             {
                 // Skill 29 ignores attack and defend and deals half of the target's originHP. A
                 // shield cuts this to 1 instead of 0.
@@ -1368,13 +1368,13 @@ public class FightingSC : MonoBehaviour
                     hpReduce = 1;
                 }
             }
-            else  if (skillID == 33&&roleState.ids==79)
+            else  if (skillID == WORDS.ID_skill_ranxinjue&&roleState.ids==WORDS.ID_role_xueshulaozu)
             {
                 // Skill 33 used on role 79 deals damage equal to the target's full originHP.
                 hpReduce = roleState.originHP;
                 toShow = "燃心之怒！";
             }
-            else  if (skillID == 39)
+            else  if (skillID == WORDS.ID_skill_pokongzhang)
             {
                 // Skill 39 clears all states and still deals the normal hit below.
                 roleState.ClearAllState();//金蝉
