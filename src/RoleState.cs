@@ -101,7 +101,7 @@ public class RoleState : MonoBehaviour {
         
         nameText.text = roleID != -1 ? FileC.instance.jsonRoleArr[roleID].name : PlayerPrefs.GetString("playername");
         // Role 5 takes its name from PlayerPrefs, which overrides the table name set above.
-        if(roleID == 5)
+        if(roleID == WORDS.ID_role_xiaobai)
         {
             nameText.text = PlayerPrefs.GetString("playerxiaobainame");
         }
