@@ -712,7 +712,7 @@ public class FightingSC : MonoBehaviour
         Debug.Log("1");
         int playerLuck = PlayerPrefs.GetInt("playerluck");
         int exp = 0;//经验
-        int exp2 = 0;//晚香经验
+        int wxd = 0;//晚香经验
         int bodyExp = 0;
         int money = 0;//金钱
         string extraString = string.Empty;//额外信息
@@ -725,7 +725,7 @@ public class FightingSC : MonoBehaviour
             GameObject fightResultPrefab = (GameObject)Resources.Load("Prefabs/FightResult");
             Transform fightResult = Instantiate(fightResultPrefab.transform, fightPlaceTrans);
             FightResultOC fightResultCS = fightResult.GetComponent<FightResultOC>();
-            fightResultCS.InitView(isEnemyDead, money, exp, exp2, honor, bodyExp, extraString, NextLevel);
+            fightResultCS.InitView(isEnemyDead, money, exp, wxd, honor, bodyExp, extraString, NextLevel);
 
             if (UtilityC.instance.prePlace==-2)//1v1
             {
@@ -754,7 +754,7 @@ public class FightingSC : MonoBehaviour
             // (2..4) money. The int Random.Range excludes its upper bound. For example, two level
             // 10 enemies give 120 exp.
             exp = exp+enemyLevel*WORDS.Exp_get_per_level;
-            exp2 = exp2+Random.Range(15,25);
+            wxd = wxd+Random.Range(15,25);
             bodyExp = bodyExp+Random.Range(1,10);
             money = money+enemyLevel*Random.Range(2,5);
             Debug.Log("ids:"+ enemiesList[i].ids+" level:"+enemyLevel+" exp:"+exp);
@@ -792,14 +792,14 @@ public class FightingSC : MonoBehaviour
         bool levelUp=UtilityFunc.AddPlayerExp(exp);
         UtilityFunc.AddBodyExp(bodyExp);
         UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, money);
-        UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsWXD, exp2);
+        UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsWXD, wxd);
 
         Debug.Log("4");
         //UI表现
         GameObject fightResultPrefab1 = (GameObject)Resources.Load("Prefabs/FightResult");
         Transform fightResult1 = Instantiate(fightResultPrefab1.transform, fightPlaceTrans);
         FightResultOC fightResultCS1 = fightResult1.GetComponent<FightResultOC>();
-        fightResultCS1.InitView(isEnemyDead, money, exp, bodyExp, exp2, honor, extraString, NextLevel);
+        fightResultCS1.InitView(isEnemyDead, money, exp, bodyExp, wxd, honor, extraString, NextLevel);
         Debug.Log("5");
         //物品奖励
         int prizeID = UtilityFunc.PrizeIDByEnemyData(totalLevel,maxLevel) ;
@@ -841,29 +841,29 @@ public class FightingSC : MonoBehaviour
         Debug.Log("6");
         //胜利属性加成值也随着战斗而提升
         int fightRound = PlayerPrefs.GetInt("playerfightRound");//总场次大于某一个的时候，会掉落随机石头等道具
-        int giftType1 = (Random.Range(0, 2)!=0)?WORDS.ID_wine:WORDS.ID_flower;
+        int giftType = (Random.Range(0, 2)!=0)?WORDS.ID_wine:WORDS.ID_flower;
         // The base chance of one stone is (luck - 1)%. The checks below override it in order, so a
         // larger multiple wins. A total that is a multiple of 100, including 0, gives 5 stones.
-        int giftAmount3 = (Random.Range(1,100) >= playerLuck) ? 0 : 1;
+        int giftAmount = (Random.Range(1,100) >= playerLuck) ? 0 : 1;
         if (fightRound%3==0)
         {
-            giftAmount3 =1;
+            giftAmount =1;
         }
         if (fightRound%10==0)
         {
-            giftAmount3 = 2;
+            giftAmount = 2;
         }
         if (fightRound%50==0)
         {
-            giftAmount3 = 3;
+            giftAmount = 3;
         }
         if (fightRound % 100 == 0)
         {
-            giftAmount3 = 5;
+            giftAmount = 5;
         }
-        if (giftAmount3 > 0)
+        if (giftAmount > 0)
         {
-            fightResultCS1.AddGoods(giftType1, giftAmount3);
+            fightResultCS1.AddGoods(giftType, giftAmount);
         }
 
         Debug.Log("8");
@@ -948,8 +948,8 @@ public class FightingSC : MonoBehaviour
         {
             GameObject roleSayingObj = (GameObject)Resources.Load("Prefabs/RoleSaying");
             Transform roleSaying = Instantiate(roleSayingObj.transform, attackRole.gameObject.transform.position, Quaternion.identity, GameObject.Find("View").transform);
-            RoleSayingOC roleSaying1 = roleSaying.GetComponent<RoleSayingOC>();
-            roleSaying1.InitView(attackRole.ids);
+            RoleSayingOC roleSayingSC = roleSaying.GetComponent<RoleSayingOC>();
+            roleSayingSC.InitView(attackRole.ids);
         }
     }
     void NormalAttack()
@@ -1397,11 +1397,11 @@ public class FightingSC : MonoBehaviour
             // For example, baseNum 50, addNum 10 and skill level 3 give 170%, so a normal hit of
             // 160 becomes 272 before the player bonus.
             int hurt = (int)(normalHurt * (100f + skill.baseNum +  skill.addNum *(skillLevel-1)) / 100.0f);
-            int hurt1 = (int)(hurt * SkillExtraAddPercent(skillID));
+            int finalHurt = (int)(hurt * SkillExtraAddPercent(skillID));
             float x = roleState.transform.position.x;
             float y = roleState.transform.position.y;
-            ShowRoleTip("-" + hurt1, Color.red, new Vector3(x, y));
-            roleState.Hp -= hurt1;
+            ShowRoleTip("-" + finalHurt, Color.red, new Vector3(x, y));
+            roleState.Hp -= finalHurt;
         }
     }
     /// <summary>
@@ -1559,11 +1559,11 @@ public class FightingSC : MonoBehaviour
         // Every DOPath goes out and back in 0.5 s.
         float changeY = attackRole.type != RoleType.RoleTyeEnemy ? 0.05f : -0.05f;//朝着对方要前进的距离
         // A normal attack, with ID -1, uses the enemy-hit animation.
-        GifType g = skillID < 0 ? GifType.GifTypeSkillToEnemy : (FileC.instance.jsonSkillArr[skillID].toFriend ? GifType.GifTypeSkillToMate : GifType.GifTypeSkillToEnemy);
+        GifType gifType = skillID < 0 ? GifType.GifTypeSkillToEnemy : (FileC.instance.jsonSkillArr[skillID].toFriend ? GifType.GifTypeSkillToMate : GifType.GifTypeSkillToEnemy);
         for (int i = 0; i < beSkilledRoles.Count; i++)
         {
             Vector3 targetPos = beSkilledRoles[i].gameObject.transform.position;
-            GifImage( g, targetPos, fightPlaceTrans,skillID);
+            GifImage( gifType, targetPos, fightPlaceTrans,skillID);
             beSkilledRoles[i].gameObject.transform.DOPath(new[] { new Vector3(targetPos.x, targetPos.y + changeY), targetPos }, 0.5f);
         }
         attackRole.gameObject.transform.DOPath(new[] { new Vector3(attackPosition.x, attackPosition.y + changeY), attackPosition }, 0.5f);
