@@ -670,9 +670,9 @@ public class FightingSC : MonoBehaviour
             }
             Debug.Log(tempRole.name + ":role:" + tempRole.Sleeping);
         }
-        int fr = PlayerPrefs.GetInt("playerfightRound");
+        int playerFightRound = PlayerPrefs.GetInt("playerfightRound");
         // This is a lifetime total kept across battles. GameOverView reads it for the stone gifts.
-        PlayerPrefs.SetInt("playerfightRound",fr+1);
+        PlayerPrefs.SetInt("playerfightRound",playerFightRound+1);
         NextRound(isEnemyRound, 0);
     }
     /// <summary>
@@ -840,24 +840,24 @@ public class FightingSC : MonoBehaviour
 
         Debug.Log("6");
         //胜利属性加成值也随着战斗而提升
-        int fightRound = PlayerPrefs.GetInt("playerfightRound");//总场次大于某一个的时候，会掉落随机石头等道具
+        int playerFightRound = PlayerPrefs.GetInt("playerfightRound");//总场次大于某一个的时候，会掉落随机石头等道具
         int giftType = (Random.Range(0, 2)!=0)?WORDS.ID_wine:WORDS.ID_flower;
         // The base chance of one stone is (luck - 1)%. The checks below override it in order, so a
         // larger multiple wins. A total that is a multiple of 100, including 0, gives 5 stones.
         int giftAmount = (Random.Range(1,100) >= playerLuck) ? 0 : 1;
-        if (fightRound%3==0)
+        if (playerFightRound%3==0)
         {
             giftAmount =1;
         }
-        if (fightRound%10==0)
+        if (playerFightRound%10==0)
         {
             giftAmount = 2;
         }
-        if (fightRound%50==0)
+        if (playerFightRound%50==0)
         {
             giftAmount = 3;
         }
-        if (fightRound % 100 == 0)
+        if (playerFightRound % 100 == 0)
         {
             giftAmount = 5;
         }
