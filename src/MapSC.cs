@@ -129,8 +129,8 @@ public class MapSC : MonoBehaviour {
 	// 流言大作，打击群众
 	void LiuYanDoing(){
 		// Range(0, 2) on ints gives 0 or 1, so a rumour appears on about half of map changes.
-		int liuIndex = UnityEngine.Random.Range (0, 2);
-		if(liuIndex == 1){
+		int rand = UnityEngine.Random.Range (0, 2);
+		if(rand == 1){
 			liuyanText.text = LiuyanText ();
 			Sequence mySequence = DOTween.Sequence ();
 			// A near-instant fade-in, four seconds visible, then a half-second fade-out.
@@ -216,38 +216,38 @@ public class MapSC : MonoBehaviour {
 			int placesIndex = idsList [i];
 			bool shouldShow = false;
 
-			Place ids = FileC.instance.jsonPlaceArr [placesIndex];
+			Place cellPlace = FileC.instance.jsonPlaceArr [placesIndex];
 			// Hidden places show only while their need condition holds; unknown need codes keep
 			// them hidden.
-			if (ids.hide == 1) {
-				switch (ids.need) {
+			if (cellPlace.hide == 1) {
+				switch (cellPlace.need) {
 				case 11:
 					// 天气
-					if ((int)UtilityC.instance.weather == ids.needNum) {
+					if ((int)UtilityC.instance.weather == cellPlace.needNum) {
 						shouldShow = true;
 					}
 					break;
 				case 12:
 					// 小时
-					if (DateTime.Now.Hour == ids.needNum) {
+					if (DateTime.Now.Hour == cellPlace.needNum) {
 						shouldShow = true;
 					}
 					break;
 				case 13:
 					// 出生
-					if (PlayerPrefs.GetInt (GVar.PlayerPrefJosn.born) == ids.needNum) {
+					if (PlayerPrefs.GetInt (GVar.PlayerPrefJosn.born) == cellPlace.needNum) {
 						shouldShow = true;
 					}
 					break;
 				case 14:
 					// 剧情
-					if(PlayerPrefs.GetInt(GVar.PlayerPrefJosn.storyIndex) >= ids.needNum){
+					if(PlayerPrefs.GetInt(GVar.PlayerPrefJosn.storyIndex) >= cellPlace.needNum){
 						shouldShow = true;
 					}
 					break;
 				case 15:
 					//友情
-					if(UtilityFunc.FriendState(ids.needNum) == 1){
+					if(UtilityFunc.FriendState(cellPlace.needNum) == 1){
 						shouldShow = true;
 					}
 				break;
@@ -293,9 +293,9 @@ public class MapSC : MonoBehaviour {
 		float thingY = (cellH * 2 - (row * cellH + cellH / 2)) / 100;
 
 		Vector3 pos = new Vector3 (thingX, thingY + 1, 0);
-		Transform cellPos = Instantiate (cellPrefabs.transform, PlacePanel);
-		cellPos.position = pos;
-		MapCellOC cell = cellPos.GetComponent<MapCellOC> ();
+		Transform cellTransform = Instantiate (cellPrefabs.transform, PlacePanel);
+		cellTransform.position = pos;
+		MapCellOC cell = cellTransform.GetComponent<MapCellOC> ();
 		cell.InitView (placeIds);
 	}
 
@@ -404,9 +404,9 @@ public class MapSC : MonoBehaviour {
 
 
 	void AddBtnDoing(){
-		Transform View = GameObject.Find ("View").transform;
+		Transform viewTransform = GameObject.Find ("View").transform;
 		GameObject prefabs = (GameObject)Resources.Load ("Prefabs/RoleDialog");
-		Transform pf = Instantiate (prefabs.transform, View);
+		Transform pf = Instantiate (prefabs.transform, viewTransform);
 		RoleDialogOC dialog = pf.GetComponent<RoleDialogOC> ();
 		dialog.InitView (selectedCellID);
 	}
@@ -520,9 +520,9 @@ public class MapSC : MonoBehaviour {
 		}
 		PlayerPrefs.Save ();
 		if (canPlayMovie) {
-			Transform View = GameObject.Find ("View").transform;
+			Transform viewTransform = GameObject.Find ("View").transform;
 			GameObject prefabs = (GameObject)Resources.Load ("Prefabs/PrizeGet");
-			Transform pf = Instantiate (prefabs.transform, View);
+			Transform pf = Instantiate (prefabs.transform, viewTransform);
 
 			PrizeGetOC prizeGet = pf.GetComponent<PrizeGetOC> ();
 			prizeGet.ids = story.ids;
@@ -944,23 +944,23 @@ public class MapSC : MonoBehaviour {
 			if (shouldGetPic) {
 				// ids 就是一幅异图
 				for (int i = 2; i < placeTypeContentStr.Length; i++) {
-					int thePlaces = int.Parse (placeTypeContentStr [i]);
-					Place thePlace = FileC.instance.jsonPlaceArr [thePlaces];
+					int thePlaceID = int.Parse (placeTypeContentStr [i]);
+					Place thePlace = FileC.instance.jsonPlaceArr [thePlaceID];
 					Place targetPlace = FileC.instance.jsonPlaceArr [thePlace.up];
 					int[] targetIDs = UtilityFunc.StringToIntArray (targetPlace.typeList);
 					int[] targetPoints = UtilityFunc.StringToIntArray (targetPlace.typeNumList);
 					int myPos = 0;
 					for (int j = 0; j < targetIDs.Length; j++) {
-						if (targetIDs [j] == thePlaces) {
+						if (targetIDs [j] == thePlaceID) {
 							myPos = j;
 							break;
 						}
 					}
 
 
-					Debug.Log ("placeID:" + thePlaces + " point:" + targetPoints [myPos]);
+					Debug.Log ("placeID:" + thePlaceID + " point:" + targetPoints [myPos]);
 					UtilityFunc.PlayGameSound ("open_place");
-					AddMapCell (thePlaces, targetPoints [myPos]);
+					AddMapCell (thePlaceID, targetPoints [myPos]);
 				}
 			}
 			break;
@@ -1015,14 +1015,14 @@ public class MapSC : MonoBehaviour {
 
 				string selfGoodsName = placeTypeContentStr [0];
 				int maxAmount = int.Parse (placeTypeContentStr [1]);
-				int consumeAmount = int.Parse (placeTypeContentStr [2]);
+				int getGoods = int.Parse (placeTypeContentStr [2]);
 				int getAmount = int.Parse (placeTypeContentStr [3]);
 
 				// Field 0 here is a PlayerPrefs key, not a goods ID, and fields 2 and 3 go to
 				// ChangeGoods as goods ID and amount.
 				if (PlayerPrefs.GetInt (selfGoodsName) >= maxAmount) {
-					UtilityFunc.ChangeGoods (consumeAmount, getAmount);
-					UtilityFunc.ShowGoodsGet (consumeAmount, getAmount);
+					UtilityFunc.ChangeGoods (getGoods, getAmount);
+					UtilityFunc.ShowGoodsGet (getGoods, getAmount);
 				} else {
 					UtilityFunc.ShowTipText ("目前无法获取");
 				}
@@ -1108,9 +1108,9 @@ public class MapSC : MonoBehaviour {
 		}
 	}
 	void InputSureTip(string tipString){
-		Transform View = GameObject.Find ("View").transform;
+		Transform viewTransform = GameObject.Find ("View").transform;
 		GameObject prefabs = (GameObject)Resources.Load ("Prefabs/InputDialog");
-		Transform dialog = Instantiate (prefabs.transform, new Vector3 (0, 0, 0), Quaternion.identity, View);
+		Transform dialog = Instantiate (prefabs.transform, new Vector3 (0, 0, 0), Quaternion.identity, viewTransform);
 		InputDialogOC inputDialogOC = dialog.GetComponent<InputDialogOC> ();
 		inputDialogOC.InitView(tipString, delegate() {
 			string inputStr = inputDialogOC.inputText.text;
@@ -1127,9 +1127,9 @@ public class MapSC : MonoBehaviour {
 	}
 	// 剧情相关的
 	void InputSureByStory(string tipString){
-		Transform View = GameObject.Find ("View").transform;
+		Transform viewTransform = GameObject.Find ("View").transform;
 		GameObject prefabs = (GameObject)Resources.Load ("Prefabs/InputDialog");
-		Transform dialog = Instantiate (prefabs.transform, new Vector3 (0, 0, 0), Quaternion.identity, View);
+		Transform dialog = Instantiate (prefabs.transform, new Vector3 (0, 0, 0), Quaternion.identity, viewTransform);
 		InputDialogOC inputDialogOC = dialog.GetComponent<InputDialogOC> ();
 		inputDialogOC.InitView(tipString, delegate() {
 			string inputStr = inputDialogOC.inputText.text;
