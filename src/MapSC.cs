@@ -103,8 +103,7 @@ public class MapSC : MonoBehaviour {
 
 
 		int placeID = PlayerPrefs.GetInt (GVar.PlayerPrefJosn.preplace);
-		Place[] places =  FileC.instance.jsonPlaceArr;
-		Place place = places [placeID];
+		Place place = FileC.instance.jsonPlaceArr [placeID];
 		titleText.text = place.name;
 
 		// 特殊处理 -> 剧情靠后  锦衣卫死地
@@ -275,7 +274,6 @@ public class MapSC : MonoBehaviour {
 		float mapW = UtilityFunc.RealScreenW ();
 		float cellW = mapW / 4;
 
-		float placePanelH = this.placePanelH;
 		float cellH = placePanelH / 4;
 
 		// point indexes a 4-column grid in row-major order; e.g. point 6 is row 1, col 2. The
