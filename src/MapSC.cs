@@ -494,7 +494,7 @@ public class MapSC : MonoBehaviour {
 				UtilityFunc.AddFriend (51);
 			} else if (storyID == 90) {
 				Debug.Log ("嘿嘿");
-				UtilityFunc.FriendStateChange (5, 1);
+				UtilityFunc.FriendStateChange (WORDS.ID_role_xiaobai, WORDS.Friend_State_Injail);
 
 			}
 			break;
@@ -721,7 +721,7 @@ public class MapSC : MonoBehaviour {
 		if (selfMenpai == 0) {
             UtilityFunc.SureTip(GameObject.Find("View").transform, "拜入【" + menpaiPlace.name + "】？", "入师门后可学习本门武功",()=>{EnterMenpai(menpaiID);});
 		}else if (selfMenpai == menpaiID) {
-            UtilityFunc.SureTip(GameObject.Find("View").transform, "确定叛离" + selfMenpaiPlace.name, "将失去"+ 200 + "元宝，" + 10000 + "点声望",()=>{LeaveMenpai(menpaiID);});
+            UtilityFunc.SureTip(GameObject.Find("View").transform, "确定叛离" + selfMenpaiPlace.name, "将失去"+ WORDS.Leave_menpai_Gold + "元宝，" + WORDS.Leave_menpai_Honor + "点声望",()=>{LeaveMenpai(menpaiID);});
 		} else {
 			UtilityFunc.ShowTipText ("你已有门派！");
 		}
@@ -752,22 +752,22 @@ public class MapSC : MonoBehaviour {
 	void LeaveMenpai(int menpaiID){
 		// 元宝 -200
 		int goldAmount = PlayerPrefs.GetInt (GVar.PlayerPrefJosn.gold);
-		if (goldAmount < 200) {
+		if (goldAmount < WORDS.Leave_menpai_Gold) {
 			UtilityFunc.ShowTipText ("元宝不足！");
 		} else {
-			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsGold, -200);
+			UtilityFunc.ChangePointGoods (PointGoodsType.PointGoodsGold, -WORDS.Leave_menpai_Gold);
 
 			// 声望-10000
 			int honor = PlayerPrefs.GetInt (GVar.PlayerPrefJosn.honor);
 			// Honour can go negative; only gold is checked.
-			PlayerPrefs.SetInt (GVar.PlayerPrefJosn.honor, honor - 10000);
+			PlayerPrefs.SetInt (GVar.PlayerPrefJosn.honor, honor - WORDS.Leave_menpai_Honor);
 
 			PlayerPrefs.SetInt (GVar.PlayerPrefJosn.menpai, 0);
 			PlayerPrefs.SetInt (GVar.PlayerPrefJosn.group, 0);
 			PlayerPrefs.Save ();
 
 			Place menpaiPlace = FileC.instance.jsonPlaceArr [menpaiID];
-			UtilityFunc.ShowTip ("叛离【" + menpaiPlace.name + "】", "声望-" + 10000 + "元宝-" + 200, GameObject.Find ("View").transform);
+			UtilityFunc.ShowTip ("叛离【" + menpaiPlace.name + "】", "声望-" + WORDS.Leave_menpai_Honor + "元宝-" + WORDS.Leave_menpai_Gold, GameObject.Find ("View").transform);
 		}
 	}
 
@@ -1059,9 +1059,9 @@ public class MapSC : MonoBehaviour {
 		if (storyID < 91) {
 			// 俗世如浮云
 			UtilityFunc.ShowMsg("俗世如浮云~");
-		} else if(storyID >= 91 && UtilityFunc.FriendState(2) != 10) {
+		} else if(storyID >= 91 && UtilityFunc.FriendState(WORDS.ID_role_ergou) != WORDS.Friend_State_Great) {
 			// 二狗悟得新武功
-			UtilityFunc.FriendStateChange(2, 10);
+			UtilityFunc.FriendStateChange(WORDS.ID_role_ergou, WORDS.Friend_State_Great);
 			UtilityFunc.ShowTipText ("二狗悟得新武功！");
 		}else{
 			// 相忘于江湖
