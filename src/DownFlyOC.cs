@@ -50,8 +50,8 @@ public class DownFlyOC : MonoBehaviour
         // screen. For example, with 25 segments each step drops (1024 + 80) / 25 = 44.16.
         float speedY = (screenH + imageSize * 2) / segment;
         
-        float posXBird = downThingOC.transform.localPosition.x;
-        float posYBird = downThingOC.transform.localPosition.y;
+        float posX = downThingOC.transform.localPosition.x;
+        float posY = downThingOC.transform.localPosition.y;
 
         downThing.transform.Rotate(new Vector3(Random.Range(0f, 360f),Random.Range(0f, 360f),Random.Range(0f, 360f)));
 
@@ -59,11 +59,11 @@ public class DownFlyOC : MonoBehaviour
             float windOffset = offSpeedX * Random.Range(0.8f, 1.1f);
             Vector3 target = new Vector3 (Random.Range(-75f, 75f), Random.Range(-75f, 75f), Random.Range(-75f, 75f));
 
-            posYBird -= speedY;
-            posXBird += windOffset;
-            sequence.Append(downThing.DOLocalMoveX(posXBird, moveTime).SetEase(Ease.Unset));
+            posY -= speedY;
+            posX += windOffset;
+            sequence.Append(downThing.DOLocalMoveX(posX, moveTime).SetEase(Ease.Unset));
             sequence.Join(downThing.DOLocalRotate(target, moveTime, RotateMode.Fast));
-            sequence.Join(downThing.DOLocalMoveY(posYBird, moveTime).SetEase(Ease.Unset));
+            sequence.Join(downThing.DOLocalMoveY(posY, moveTime).SetEase(Ease.Unset));
         }
         // The petal is destroyed after its last step, so spawned petals never build up.
         sequence.AppendCallback (() => { 
