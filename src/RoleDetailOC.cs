@@ -124,8 +124,8 @@ public class RoleDetailOC : MonoBehaviour
     }
     void Movie1V1()
     {
-        GameObject gameObject0 = Resources.Load("Prefabs/DuGuShuai") as GameObject;
-        Instantiate(gameObject0.transform,transform);
+        GameObject prefab = Resources.Load("Prefabs/DuGuShuai") as GameObject;
+        Instantiate(prefab.transform,transform);
     }
     void SkillData(Role role)
     {
@@ -410,16 +410,16 @@ public class RoleDetailOC : MonoBehaviour
     }
     void ShowSkillDetail(int skillID,int skillLevel)
     {
-        GameObject gameObject0 = Resources.Load("Prefabs/SkillDetail") as GameObject;
-        Transform toSkillDetail = Instantiate(gameObject0.transform, GameObject.Find("View").transform);
-        SkillDetailOC go = toSkillDetail.GetComponent<SkillDetailOC>();
-        go.InitView(skillID, skillLevel ,false);
+        GameObject prefab = Resources.Load("Prefabs/SkillDetail") as GameObject;
+        Transform toSkillDetail = Instantiate(prefab.transform, GameObject.Find("View").transform);
+        SkillDetailOC skillDetailOC = toSkillDetail.GetComponent<SkillDetailOC>();
+        skillDetailOC.InitView(skillID, skillLevel ,false);
     }
     void InputSureTip(string tipString)
     {
         Transform canvasTransform = GameObject.Find("View").transform;
-        GameObject gameObject2 = Resources.Load("Prefabs/InputDialog") as GameObject;
-        Transform dialog = Instantiate(gameObject2.transform,new Vector3(0,0,0),Quaternion.identity,canvasTransform);
+        GameObject prefab = Resources.Load("Prefabs/InputDialog") as GameObject;
+        Transform dialog = Instantiate(prefab.transform,new Vector3(0,0,0),Quaternion.identity,canvasTransform);
         Button cancel = dialog.Find("CancelBtn").GetComponent<Button>();
         Button sure = dialog.Find("SureBtn").GetComponent<Button>();
         Text tipText = dialog.Find("TipText").GetComponent<Text>();
