@@ -48,7 +48,7 @@ public class RoleDetailOC : MonoBehaviour
         sex = role.sex;
         portraitImg.sprite = Resources.Load("Images/Role/role" + roleID+"m", typeof(Sprite)) as Sprite;
         bool xiaobai = PlayerPrefs.GetString("playerxiaobainame")!=string.Empty;
-        if (role.ids==5&&xiaobai)
+        if (role.ids==WORDS.ID_role_xiaobai&&xiaobai)
         {
             nameText.text = PlayerPrefs.GetString("playerxiaobainame");
         }
@@ -110,7 +110,7 @@ public class RoleDetailOC : MonoBehaviour
     {
         // Role 28 after three recorded 1v1 wins plays the scene prefab instead of starting another
         // duel.
-        if (ids==28&&UtilityFunc.FightWinRound1V1(ids)==3)
+        if (ids==WORDS.ID_role_dugushuai&&UtilityFunc.FightWinRound1V1(ids)==3)
         {
             Movie1V1();
         }
@@ -180,7 +180,7 @@ public class RoleDetailOC : MonoBehaviour
             }
             // The third skill needs friend state 10 and reads skillArr[2] without checking the
             // length, so such roles need at least three skills.
-            if (UtilityFunc.FriendState(roleID) == 10)
+            if (UtilityFunc.FriendState(roleID) == WORDS.Friend_State_Great)
             {
                 skillBtn2Text.text = FileC.instance.jsonSkillArr[skillArr[2]].name+"["+ skill2Level + "]";
                 skillBtn2.onClick.AddListener(() => {
@@ -197,8 +197,8 @@ public class RoleDetailOC : MonoBehaviour
     {
         // Level 50 is the cap; below it the cost shown is the gift count for the next level, for
         // example FriendUpLevelExp(12) items at level 12.
-        needNumText.text = (level<50)? UtilityFunc.FriendUpLevelExp(friendLevel).ToString():"不需要了,已至顶级";
-        if (level>= 50)
+        needNumText.text = (level<WORDS.Top_friend_level)? UtilityFunc.FriendUpLevelExp(friendLevel).ToString():"不需要了,已至顶级";
+        if (level>= WORDS.Top_friend_level)
         {
             needImg.gameObject.SetActive(false);
             needText.gameObject.SetActive(false);
@@ -216,15 +216,15 @@ public class RoleDetailOC : MonoBehaviour
             if (role.sex == 0)
             {
 
-                needImg.sprite = Resources.Load("Images/Goods/goods" + 52+ "m", typeof(Sprite)) as Sprite;
-                haveImg.sprite = Resources.Load("Images/Goods/goods" + 52 + "m", typeof(Sprite)) as Sprite;
-                haveNumText.text = UtilityFunc.GoodsAmount(52).ToString();
+                needImg.sprite = Resources.Load("Images/Goods/goods" + WORDS.ID_wine+ "m", typeof(Sprite)) as Sprite;
+                haveImg.sprite = Resources.Load("Images/Goods/goods" + WORDS.ID_wine + "m", typeof(Sprite)) as Sprite;
+                haveNumText.text = UtilityFunc.GoodsAmount(WORDS.ID_wine).ToString();
             }
             else
             {
-                needImg.sprite = Resources.Load("Images/Goods/goods" + 51 + "m", typeof(Sprite)) as Sprite;
-                haveImg.sprite = Resources.Load("Images/Goods/goods" + 51 + "m", typeof(Sprite)) as Sprite;
-                haveNumText.text = UtilityFunc.GoodsAmount(51).ToString();
+                needImg.sprite = Resources.Load("Images/Goods/goods" + WORDS.ID_flower + "m", typeof(Sprite)) as Sprite;
+                haveImg.sprite = Resources.Load("Images/Goods/goods" + WORDS.ID_flower + "m", typeof(Sprite)) as Sprite;
+                haveNumText.text = UtilityFunc.GoodsAmount(WORDS.ID_flower).ToString();
             }
             doingBtnText.text = "升级";
         }
@@ -283,14 +283,14 @@ public class RoleDetailOC : MonoBehaviour
     {
         // A second guard on the cap, because the button handler is not removed when the panel
         // switches to the top-level view.
-        if (level>=50)
+        if (level>=WORDS.Top_friend_level)
         {
             UtilityFunc.ShowTip("已至顶级","无需再升啦~", GameObject.Find("View").transform);
             return;
         }
         int getNum = UtilityFunc.FriendUpLevelExp(level);
         // Must match the item shown in ShowFriendUpData: 52 for female roles, 51 otherwise.
-        int goodsID = sex == 0 ? 52 : 51;
+        int goodsID = sex == 0 ? WORDS.ID_wine : WORDS.ID_flower;
         int goodsNum = UtilityFunc.GoodsAmount(goodsID);
         string cost = sex == 0 ? "美酒" : "鲜花";
         if (goodsNum < getNum)
