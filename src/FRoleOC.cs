@@ -167,9 +167,9 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
             return;
         }
         GameObject prefab=(GameObject)Resources.Load("Prefabs/RoleDetail");
-        Transform goodsDetailRect = (Transform)Instantiate(prefab.transform, GameObject.Find("View").transform);
-        RoleDetailOC goodsDetailOC = goodsDetailRect.GetComponent<RoleDetailOC>();
-        goodsDetailOC.InitView(ids);
+        Transform roleDetailRect = Instantiate(prefab.transform, GameObject.Find("View").transform);
+        RoleDetailOC roleDetailOC = roleDetailRect.GetComponent<RoleDetailOC>();
+        roleDetailOC.InitView(ids);
 
 
     }
@@ -218,8 +218,8 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
         // The first drop area under the pointer wins; 0 means the avatar was dropped outside every
         // slot.
         int hitPoint = 0;
-        GameObject p = hitView().gameObject;
-        HitRectOC[] hitArr = p.GetComponentsInChildren<HitRectOC>();
+        GameObject hitPlaces = hitView().gameObject;
+        HitRectOC[] hitArr = hitPlaces.GetComponentsInChildren<HitRectOC>();
         for(int i = 0;i < hitArr.Length;i++){
             if(hitArr[i].touch_in){
                 hitPoint = hitArr[i].point;
@@ -260,8 +260,8 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
     }
 
     void MoveToNewPoint(int fromPoint,int toPoint){
-        GameObject gameobj = GameObject.Find(string.Concat("View/TeamViewBg/Bg",toPoint.ToString()));
-        Image teamPointBgImg = gameobj.GetComponent<Image>();
+        GameObject teamPointBg = GameObject.Find(string.Concat("View/TeamViewBg/Bg",toPoint.ToString()));
+        Image teamPointBgImg = teamPointBg.GetComponent<Image>();
         teamPointBgImg.color = Color.white;
 
         // Slot numbers start at 1 while the team array starts at 0.
@@ -341,13 +341,13 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
 
     void ChangeHitRectState(bool enable){
 
-        GameObject p = hitView().gameObject;
-        p.SetActive(enable);
+        GameObject hitPlaces = hitView().gameObject;
+        hitPlaces.SetActive(enable);
 
         // Clears touch_in on hide, since a hidden rect gets no exit event and a stale flag would
         // claim the next drop.
         if(enable == false){
-            HitRectOC[] hitArr = p.GetComponentsInChildren<HitRectOC>(true);
+            HitRectOC[] hitArr = hitPlaces.GetComponentsInChildren<HitRectOC>(true);
             foreach(HitRectOC hit in hitArr){
                 hit.touch_in = false;
             }
