@@ -33,8 +33,8 @@ public class HitRectOC : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler 
     #endregion
 
     void ShowTeamPointBg(bool inRect){
-        GameObject gameobj = GameObject.Find(string.Concat("View/TeamViewBg/Bg",point.ToString()));
-        Image teamPointBgImg = gameobj.GetComponent<Image>();
+        GameObject teamPointBg = GameObject.Find(string.Concat("View/TeamViewBg/Bg",point.ToString()));
+        Image teamPointBgImg = teamPointBg.GetComponent<Image>();
         if(inRect){
             teamPointBgImg.sprite = Resources.Load("Images/Bg/team_bg_blue", typeof(Sprite)) as Sprite;
         }else{
