@@ -156,7 +156,7 @@ public class FRoleOC : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
     void ShowRoleDetail(){
 
         // State 1 blocks the detail view and shows a tip.
-        if(UtilityFunc.FriendState(ids) == 1){
+        if(UtilityFunc.FriendState(ids) == WORDS.Friend_State_Injail){
             UtilityFunc.ShowTipText("已被抓走！");
             return;
         }
