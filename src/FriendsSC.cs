@@ -113,8 +113,8 @@ public class FriendsSC : MonoBehaviour
         friendNumText.text = friendNum.ToString();
         avoidText.text = tmpAvoid.ToString();
         sexText.text = PlayerPrefs.GetInt("playerlove").ToString();
-        wineText.text = UtilityFunc.GoodsAmount(52).ToString();
-        flowerText.text = UtilityFunc.GoodsAmount(51).ToString();
+        wineText.text = UtilityFunc.GoodsAmount(WORDS.ID_wine).ToString();
+        flowerText.text = UtilityFunc.GoodsAmount(WORDS.ID_flower).ToString();
     }
     /// <summary>
     /// Maps a formation point to a world position. Points up to 5 form one column and 6 and above
@@ -279,7 +279,7 @@ public class FriendsSC : MonoBehaviour
 
         // FriendState is checked before the id branches, so the jail mark also depends on the
         // state value returned for -1.
-        if (UtilityFunc.FriendState(roleID) == 1)
+        if (UtilityFunc.FriendState(roleID) == WORDS.Friend_State_Injail)
         {
             //当前状态来自定义的状态，1是关押状态，关押的则显示关押
             frOC.jailImg.gameObject.SetActive(true);
@@ -292,7 +292,7 @@ public class FriendsSC : MonoBehaviour
                 typeof(Sprite)) as Sprite;
             Role role = FileC.instance.jsonRoleArr[roleID];
             // The name for role 5 comes from saved player data instead of the role table.
-            nameText.text = (role.ids != 5) ? role.name :
+            nameText.text = (role.ids != WORDS.ID_role_xiaobai) ? role.name :
                 PlayerPrefs.GetString("playerxiaobainame");
         }
         else if (roleID == -1)
