@@ -19,7 +19,7 @@ public class DuGuShuaiOC : MonoBehaviour {
         // sequence, so both exits must be kept in step.
         closeBtn.onClick.AddListener (() => {
             UtilityFunc.PlayBgMusic("bg");
-            UtilityFunc.GoToFight(new int[]{95,0,0,0,0,0,0,0,0,0}, -2, -1, -1);
+            UtilityFunc.GoToFight(new int[]{WORDS.ID_role_dugushuai2,0,0,0,0,0,0,0,0,0}, -2, -1, -1);
         });
         
         UtilityFunc.PlayBgMusic("danger");
@@ -83,7 +83,7 @@ public class DuGuShuaiOC : MonoBehaviour {
             .Join(man2.transform.DOScale(new Vector3(2.0f, 2.0f, 1.0f), SceneTime))
             .AppendCallback (() => { 
                 UtilityFunc.PlayBgMusic("bg");
-                UtilityFunc.GoToFight(new int[]{95,0,0,0,0,0,0,0,0,0}, -2, -1, -1);
+                UtilityFunc.GoToFight(new int[]{WORDS.ID_role_dugushuai2,0,0,0,0,0,0,0,0,0}, -2, -1, -1);
             });
     }
 }
