@@ -93,7 +93,7 @@ public class InfoSC : MonoBehaviour
         int level = PlayerPrefs.GetInt("playerlevel");
         int menpai = PlayerPrefs.GetInt("playermenpai");
         // Level 500 and above shows a fixed max-level line instead of experience progress.
-        levelText.text = (level < 500) ?
+        levelText.text = (level < WORDS.Top_role_level) ?
             "等级: " + level + " ("+ PlayerPrefs.GetInt("playerexp") + "/"
             +UtilityFunc.UpLevelNeedExp(level) + ")"
             : "等级：500 (已至顶级，你还想再活500年？！）";
