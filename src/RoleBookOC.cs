@@ -35,31 +35,31 @@ public class RoleBookOC : MonoBehaviour
                 // listed.
                 for (int i = 1; i < FileC.instance.jsonRoleArr.Length; i++)
                 {
-                    Role tempM = FileC.instance.jsonRoleArr[i];
-                    if (tempM.ids == 95)
+                    Role role = FileC.instance.jsonRoleArr[i];
+                    if (role.ids == 95)
                     {
                         break;
                     }
                     // ZHU roles are skipped; all others are listed whether beaten or not.
-                    if (tempM.type != RoleType.ZHU)
+                    if (role.type != RoleType.ZHU)
                     {
                         string snTex = string.Empty;
                         if (nowList != null && nowList.Count > 0)
                         {
                             for (int k = 0; k < nowList.Count; k++)
                             {
-                                DbFight tempFi = nowList[k];
-                                if (tempFi.ids == tempM.ids)
+                                DbFight dbFight = nowList[k];
+                                if (dbFight.ids == role.ids)
                                 {
                                     // The text notes the handicap only when gentle is above zero,
                                     // then the win count.
-                                    snTex = ((tempFi.gentle > 0 ? ("让" + tempFi.gentle + "招") : string.Empty) + "胜之，共打" + tempFi.win + "次");
+                                    snTex = ((dbFight.gentle > 0 ? ("让" + dbFight.gentle + "招") : string.Empty) + "胜之，共打" + dbFight.win + "次");
                                     win = true;
                                     break;
                                 }
                             }
                         }
-                        AddRole(tempM, snTex, win);
+                        AddRole(role, snTex, win);
                     }
                     // Reset for every role, including skipped ones, so a win never carries over.
                     win = false;
@@ -71,9 +71,9 @@ public class RoleBookOC : MonoBehaviour
     private void AddRole(Role role, string snText, bool win)
     {
         // The prefab is loaded again for every role added.
-        GameObject inRole = (GameObject)Resources.Load("Prefabs/RoleInBook");
-        Transform tempTransform = Instantiate(inRole.transform, contentRT.transform);
-        RoleInBook tempRib = tempTransform.GetComponent<RoleInBook>();
-        tempRib.InitView(role.ids, role.name, snText, win);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/RoleInBook");
+        Transform tempTransform = Instantiate(prefab.transform, contentRT.transform);
+        RoleInBook roleInBook = tempTransform.GetComponent<RoleInBook>();
+        roleInBook.InitView(role.ids, role.name, snText, win);
     }
 }
