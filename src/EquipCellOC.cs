@@ -21,10 +21,10 @@ public class EquipCellOC : MonoBehaviour
     /// Finds the list panel by path; EquipDoingOC renames itself to "EquipDoing" in Start so this
     /// lookup can match it.
     /// </summary>
-    private GameObject EquipDoingOC() {
-        GameObject SortersView = GameObject.Find("View/EquipDoing");
-        Debug.Log(SortersView != null ? "jiance:"+ SortersView.name : "jiance....null");
-        return  SortersView;
+    private GameObject EquipDoingView() {
+        GameObject equipDoingView = GameObject.Find("View/EquipDoing");
+        Debug.Log(equipDoingView != null ? "jiance:"+ equipDoingView.name : "jiance....null");
+        return  equipDoingView;
     }
 
     public void InitView (int goodsID, int goodsNum, string equipTypeKeyString) {
@@ -63,7 +63,7 @@ public class EquipCellOC : MonoBehaviour
         
         Debug.Log("jiance ......2");
         // The list panel is destroyed last, after the slot and inventory have already changed.
-        Destroy (EquipDoingOC());
+        Destroy (EquipDoingView());
         Debug.Log("jiance ......3");
     }
 }
