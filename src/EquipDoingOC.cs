@@ -75,15 +75,15 @@ public class EquipDoingOC : MonoBehaviour
             rt.sizeDelta = new Vector2(rt.rect.width,conentNowH);
         }
         
-        foreach (DbGoods equipArr in goodsArr)
+        foreach (DbGoods dbGoods in goodsArr)
         {
-            AddCells(equipArr.ids,equipArr.num,equipTypeKey);
+            AddCells(dbGoods.ids,dbGoods.num,equipTypeKey);
         }
     }
 
     private void AddCells(int equipID,int goodsNum, string equipTypeKey) {
         GameObject equipCell = (GameObject)Resources.Load("Prefabs/EquipCell");
-        Transform equipCellChild = Instantiate (equipCell.transform, content).transform;
+        Transform equipCellChild = Instantiate (equipCell.transform, content);
         EquipCellOC equipCellOC = equipCellChild.GetComponent<EquipCellOC>();
         equipCellOC.InitView(equipID, goodsNum, equipTypeKey);
     }
