@@ -47,16 +47,16 @@ public class FRoleDrag : MonoBehaviour, IDragHandler, IEndDragHandler
             }
         }
 
-        int inT = gameObject.GetComponent<FRoleOC>().inTeamPoint;
-        if (inT > 0) //在team中移动
+        int fromPoint = gameObject.GetComponent<FRoleOC>().inTeamPoint;
+        if (fromPoint > 0) //在team中移动
         {
             if (pos > 0)
             {
-                MoveToNewPosition(inT, pos);
+                MoveToNewPosition(fromPoint, pos);
             }
             else
             {
-                RemoveFromTeam(inT);
+                RemoveFromTeam(fromPoint);
             }
         }
         else //在ViewScroll中移动
@@ -98,8 +98,8 @@ public class FRoleDrag : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         gameObject.transform.SetParent(GameObject.Find("View/Canvas/Panel/FriendsSV/Viewport/Content").transform);
 
-        RectTransform rtX = gameObject.GetComponent<RectTransform>();
-        rtX.DOMove(gameObject.GetComponent<FRoleOC>().oldPosition, 0.5f);
+        RectTransform rt = gameObject.GetComponent<RectTransform>();
+        rt.DOMove(gameObject.GetComponent<FRoleOC>().oldPosition, 0.5f);
 
         Debug.Log("BackToRest");
     }

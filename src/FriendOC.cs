@@ -153,9 +153,9 @@ public class FriendOC : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     {
         gameObject.transform.SetParent(GameObject.Find("View/Canvas/Panel/FriendsSV/Viewport/Content").transform);
 
-        RectTransform rtX = gameObject.GetComponent<RectTransform>();
+        RectTransform rt = gameObject.GetComponent<RectTransform>();
         Debug.Log("再次显示：x:" + oldPositionV.x + " y:" + oldPositionV.y);
-        rtX.DOMove(oldPositionV, 0.5f);
+        rt.DOMove(oldPositionV, 0.5f);
 
         Debug.Log("BackToRest");
     }
