@@ -60,7 +60,7 @@ public class ChapterDetailOC : MonoBehaviour {
 
         // Each sweep costs 100 copper, so the buttons cost 1000, 5000 and 10000; it is paid in
         // full before the first sweep runs.
-        int needMoney = 100 * num;
+        int needMoney = WORDS.SaoDang_Money * num;
 
 
         int money = PlayerPrefs.GetInt("playermoney");
@@ -105,7 +105,7 @@ public class ChapterDetailOC : MonoBehaviour {
             Role role = FileC.instance.jsonRoleArr[roleID];
             // Experience is 6 per enemy level, e.g. levels 5 and 7 give 72; the prize uses the
             // level sum (12) and the highest level (7).
-            amountXD += role.level * 6;
+            amountXD += role.level * WORDS.Exp_get_per_level;
             amountExp += role.level;
             if (role.level > maxLevel)
             {
@@ -129,11 +129,11 @@ public class ChapterDetailOC : MonoBehaviour {
         // 99, 19%; each luck point adds one value.
         if (Random.Range(0, 100) >(80 - PlayerPrefs.GetInt("playerluck")))
         {
-            int addID = Random.Range(0, 2) == 1 ? 51 : 52;
+            int addID = Random.Range(0, 2) == 1 ? WORDS.ID_flower : WORDS.ID_wine;
             // Random.Range with ints excludes the upper bound, so this gives 1 or 2.
             int addNum = Random.Range(1,3);
             UtilityFunc.ChangeGoods(addID, addNum);
-            addStr = (addID == 51 ? "鲜花" : "美酒") + " +" + addNum;
+            addStr = (addID == WORDS.ID_flower ? "鲜花" : "美酒") + " +" + addNum;
         }
 
         float speedNum = 1;
@@ -171,7 +171,7 @@ public class ChapterDetailOC : MonoBehaviour {
         Txdy chapter = FileC.instance.jsonTxdyArr[chapterID];
 
         nameText.text = chapter.name;
-        snText.text = "点击人物即可闯关，每次扫荡需要铜币" + 100 + ".";
+        snText.text = "点击人物即可闯关，每次扫荡需要铜币" + WORDS.SaoDang_Money + ".";
 
         
         string[] fightersAndBoss = UtilityFunc.StringToStringArray(chapter.fighters);
