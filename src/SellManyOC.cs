@@ -86,7 +86,7 @@ public class SellManyOC : MonoBehaviour {
         int changeMoney = 0;
         foreach (DbGoods goods in goodsList)
         {
-            changeMoney += (star + 1) * 70 * goods.num;
+            changeMoney += (star + 1) * WORDS.Equip_perStar_price * goods.num;
         }
         PlayerPrefs.SetInt("playermoney", playerMoney + changeMoney);
         // Coins are credited before the equipment is cleared, and the bag is reloaded afterwards
