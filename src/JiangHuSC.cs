@@ -60,7 +60,7 @@ public class JiangHuSC : MonoBehaviour
         float realW = UtilityFunc.RealScreenW();
         // Chapter height scales from a 300-unit design at 768 width. Example: a 1536 width gives
         // 600.
-        float skH = realW * 300 / 768;
+        float skH = realW * 300 / WORDS.standardWidth;
         float realContentH = (playerTxdy + 1) * (skH + spaceY);
         if (realContentH > skcH)
         {
@@ -77,7 +77,7 @@ public class JiangHuSC : MonoBehaviour
         RectTransform svRectTrans = sv.GetComponent<RectTransform>();
         // The list stops at 15 even if the save holds a higher chapter, while the content height
         // above still uses the saved number.
-        for (int i = 0; i <= playerTxdy && i <= 15; i++)
+        for (int i = 0; i <= playerTxdy && i <= WORDS.Top_Chapter_ids; i++)
         {
             Txdy txdyItem = FileC.instance.jsonTxdyArr[i];
 
@@ -87,7 +87,7 @@ public class JiangHuSC : MonoBehaviour
             RectTransform skRectTrans = trans.GetComponent<RectTransform>();
 
             // Z scale is 0, which is fine for flat UI but flattens any depth.
-            skRectTrans.localScale = new Vector3(realW / 768, realW / 768, 0);
+            skRectTrans.localScale = new Vector3(realW / WORDS.standardWidth, realW / WORDS.standardWidth, 0);
             skRectTrans.localPosition = new Vector2(0, skcH / 2 - i * (spaceY + skH) - (skH / 2));
 
             ChapterOC cOC = trans.GetComponent<ChapterOC>();
