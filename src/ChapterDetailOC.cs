@@ -96,26 +96,26 @@ public class ChapterDetailOC : MonoBehaviour {
         // groups 1, 2, 0, 1.
         int[] fightersInt = UtilityFunc.StringToIntArray(fightersAndBoss[startIndex % fightersAndBoss.Length]);
 
-        int amountExp = 0;
+        int allLevel = 0;
         int maxLevel = 0;
-        int amountXD = 0;
+        int amountExp = 0;
         int amountWXD = 5;
         foreach (int roleID in fightersInt)
         {
             Role role = FileC.instance.jsonRoleArr[roleID];
             // Experience is 6 per enemy level, e.g. levels 5 and 7 give 72; the prize uses the
             // level sum (12) and the highest level (7).
-            amountXD += role.level * WORDS.Exp_get_per_level;
-            amountExp += role.level;
+            amountExp += role.level * WORDS.Exp_get_per_level;
+            allLevel += role.level;
             if (role.level > maxLevel)
             {
                 maxLevel = role.level;
             }
         }
-        int prizeID = UtilityFunc.PrizeIDByEnemyData(amountExp, maxLevel);
+        int prizeID = UtilityFunc.PrizeIDByEnemyData(allLevel, maxLevel);
 
-        string expStr = "经验 +"+amountXD;
-        bool isLevelUp = UtilityFunc.AddPlayerExp(amountXD);
+        string expStr = "经验 +"+amountExp;
+        bool isLevelUp = UtilityFunc.AddPlayerExp(amountExp);
 
         UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsWXD, amountWXD);
 
