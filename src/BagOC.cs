@@ -81,8 +81,8 @@ public class BagOC : MonoBehaviour {
         Transform trans = this.gameObject.transform.Find(contentPath);
 
         GameObject goodsPre = Resources.Load("Prefabs/GoodsRect") as GameObject;
-        Transform txdyChapterRole = Instantiate(goodsPre.transform, trans);
-        GoodsOC goodsRect = txdyChapterRole.GetComponent<GoodsOC>();
+        Transform goodsTrans = Instantiate(goodsPre.transform, trans);
+        GoodsOC goodsRect = goodsTrans.GetComponent<GoodsOC>();
         goodsRect.InitView(goodsID, num, false);
     }
 
@@ -126,8 +126,8 @@ public class BagOC : MonoBehaviour {
     {
         Transform trans = GameObject.Find("View").transform;
 
-        GameObject goodsPre = Resources.Load("Prefabs/SellMany") as GameObject;
-        Instantiate(goodsPre.transform, trans);
+        GameObject sellManyPre = Resources.Load("Prefabs/SellMany") as GameObject;
+        Instantiate(sellManyPre.transform, trans);
     }
 
     /// <summary>
