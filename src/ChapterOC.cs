@@ -53,10 +53,10 @@ public class ChapterOC : MonoBehaviour,IPointerClickHandler
     {
         Transform trans = GameObject.Find("View").transform;
 
-        GameObject goodsPre = Resources.Load("Prefabs/ChapterDetail") as GameObject;
-        Transform goo = Instantiate(goodsPre.transform, trans);
-        ChapterDetailOC m = goo.GetComponent<ChapterDetailOC>();
-        m.InitView(ids);
+        GameObject chapterDetailPre = Resources.Load("Prefabs/ChapterDetail") as GameObject;
+        Transform chapterDetailTrans = Instantiate(chapterDetailPre.transform, trans);
+        ChapterDetailOC chapterDetail = chapterDetailTrans.GetComponent<ChapterDetailOC>();
+        chapterDetail.InitView(ids);
     }
 
 }
