@@ -40,8 +40,8 @@ public class GoodsOC : MonoBehaviour,IPointerClickHandler {
         if(canShowDetail && !chooseRect){
             ShowGoodsDetail();
         }else if(chooseRect){
-            BtnGoodsOC soc = FindObjectOfType<BtnGoodsOC>();
-            soc.ChangePic(ids);
+            BtnGoodsOC btnGoodsOC = FindObjectOfType<BtnGoodsOC>();
+            btnGoodsOC.ChangePic(ids);
 
             // Destroys the great-grandparent, the picker root above content, its viewport and the
             // scroll view.
