@@ -54,8 +54,8 @@ public class ThingOC : MonoBehaviour
                 break;
         }
       
-        Image ret = thingBtn.GetComponent<Image>();
-        ret.sprite = Resources.Load(imagePath, typeof(Sprite)) as Sprite;
+        Image thingImg = thingBtn.GetComponent<Image>();
+        thingImg.sprite = Resources.Load(imagePath, typeof(Sprite)) as Sprite;
         thingNameText.text = showName;
     }
 
