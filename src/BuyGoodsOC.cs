@@ -132,10 +132,10 @@ public class BuyGoodsOC : MonoBehaviour {
     private void BuyGoods()
     {
         Goods goods = FileC.instance.jsonGoodsArr[ids];
-        int num = price * numToBuy;
+        int needNum = price * numToBuy;
         int haveNum = haveNumByType(goods.priceType);
 
-        if (haveNum < num)
+        if (haveNum < needNum)
         {
             UtilityFunc.ShowTipText("余额不足！");
             return;
@@ -144,10 +144,10 @@ public class BuyGoodsOC : MonoBehaviour {
         switch (goods.priceType)
         {
             case PriceType.PriceTypeGold:
-                UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsGold, -num);
+                UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsGold, -needNum);
                 break;
             case PriceType.PriceTypeMoney:
-                UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -num);
+                UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -needNum);
                 break;
             default:
                 break;
