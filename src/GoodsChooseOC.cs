@@ -44,7 +44,7 @@ public class GoodsChooseOC : MonoBehaviour {
     void AddGoods(int goodsID,int goodsNum){
 
         GameObject prefab=(GameObject)Resources.Load("Prefabs/GoodsRect");
-        Transform goodsRect = (Transform)Instantiate(prefab.transform, content);
+        Transform goodsRect = Instantiate(prefab.transform, content);
         GoodsOC goodsOC = goodsRect.GetComponent<GoodsOC>();
         goodsOC.InitView(goodsID,goodsNum,true);
     }

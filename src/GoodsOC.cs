@@ -57,7 +57,7 @@ public class GoodsOC : MonoBehaviour,IPointerClickHandler {
         Transform goodsDetailT = GameObject.Find("View").transform;
 
         GameObject prefab=(GameObject)Resources.Load("Prefabs/GoodsDetail");
-        Transform goodsDetailRect = (Transform)Instantiate(prefab.transform, goodsDetailT);
+        Transform goodsDetailRect = Instantiate(prefab.transform, goodsDetailT);
         GoodsDetailOC goodsDetailOC = goodsDetailRect.GetComponent<GoodsDetailOC>();
         goodsDetailOC.InitView(ids);
 
