@@ -116,7 +116,7 @@ public class BtnGoodsOC : MonoBehaviour {
 
         GameObject goodsChoosePre = Resources.Load("Prefabs/GoodsChoose") as GameObject;
 
-        Transform goodsChoose = Instantiate(goodsChoosePre.transform, GameObject.Find("View").transform);
+        Instantiate(goodsChoosePre.transform, GameObject.Find("View").transform);
     }
 
     /// <summary>

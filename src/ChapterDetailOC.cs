@@ -74,7 +74,7 @@ public class ChapterDetailOC : MonoBehaviour {
         UtilityFunc.ChangePointGoods(PointGoodsType.PointGoodsMoney, -needMoney);
         
 
-        Transform bgImg = Instantiate((Resources.Load("Prefabs/FullScreenBg") as GameObject).transform, GameObject.Find("View").transform);
+        Instantiate((Resources.Load("Prefabs/FullScreenBg") as GameObject).transform, GameObject.Find("View").transform);
         StartCoroutine(StartSaoDang(num, 1));
 
     }
