@@ -55,23 +55,23 @@ public class JiangHuSC : MonoBehaviour
     {
         MenuBtnWork();
         int playerTxdy = PlayerPrefs.GetInt("playerTxdyChapter");
-        float skcH = 889;
+        float contentH = 889;
         float spaceY = 10;
         float realW = UtilityFunc.RealScreenW();
         // Chapter height scales from a 300-unit design at 768 width. Example: a 1536 width gives
         // 600.
-        float skH = realW * 300 / WORDS.standardWidth;
-        float realContentH = (playerTxdy + 1) * (skH + spaceY);
-        if (realContentH > skcH)
+        float chapterH = realW * 300 / WORDS.standardWidth;
+        float realContentH = (playerTxdy + 1) * (chapterH + spaceY);
+        if (realContentH > contentH)
         {
             contentRect.sizeDelta = new Vector2(realW, realContentH);
 
             // Moves the enlarged content so its top lines up with the top of the 889-unit
             // viewport.
-            contentRect.localPosition = new Vector2(0, skcH / 2 - realContentH / 2);
+            contentRect.localPosition = new Vector2(0, contentH / 2 - realContentH / 2);
 
             // Later rows are placed from the top of the new content height.
-            skcH = realContentH;
+            contentH = realContentH;
         }
 
         RectTransform svRectTrans = sv.GetComponent<RectTransform>();
@@ -84,11 +84,11 @@ public class JiangHuSC : MonoBehaviour
             GameObject prefab = Resources.Load<GameObject>("Prefabs/Chapter");
             Transform trans = Instantiate(prefab.transform,
             new Vector3(0, 0, 0), Quaternion.identity, content);
-            RectTransform skRectTrans = trans.GetComponent<RectTransform>();
+            RectTransform chapterRectTrans = trans.GetComponent<RectTransform>();
 
             // Z scale is 0, which is fine for flat UI but flattens any depth.
-            skRectTrans.localScale = new Vector3(realW / WORDS.standardWidth, realW / WORDS.standardWidth, 0);
-            skRectTrans.localPosition = new Vector2(0, skcH / 2 - i * (spaceY + skH) - (skH / 2));
+            chapterRectTrans.localScale = new Vector3(realW / WORDS.standardWidth, realW / WORDS.standardWidth, 0);
+            chapterRectTrans.localPosition = new Vector2(0, contentH / 2 - i * (spaceY + chapterH) - (chapterH / 2));
 
             ChapterOC cOC = trans.GetComponent<ChapterOC>();
             cOC.InitView(txdyItem.ids);
