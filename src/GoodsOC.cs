@@ -40,8 +40,8 @@ public class GoodsOC : MonoBehaviour,IPointerClickHandler {
         if(canShowDetail && !chooseRect){
             ShowGoodsDetail();
         }else if(chooseRect){
-            BtnGoodsOC soc = FindObjectOfType<BtnGoodsOC>();
-            soc.ChangePic(ids);
+            BtnGoodsOC btnGoodsOC = FindObjectOfType<BtnGoodsOC>();
+            btnGoodsOC.ChangePic(ids);
 
             // Destroys the great-grandparent, the picker root above content, its viewport and the
             // scroll view.
@@ -57,7 +57,7 @@ public class GoodsOC : MonoBehaviour,IPointerClickHandler {
         Transform goodsDetailT = GameObject.Find("View").transform;
 
         GameObject prefab=(GameObject)Resources.Load("Prefabs/GoodsDetail");
-        Transform goodsDetailRect = (Transform)Instantiate(prefab.transform, goodsDetailT);
+        Transform goodsDetailRect = Instantiate(prefab.transform, goodsDetailT);
         GoodsDetailOC goodsDetailOC = goodsDetailRect.GetComponent<GoodsDetailOC>();
         goodsDetailOC.InitView(ids);
 
