@@ -139,11 +139,11 @@ public class MainC : MonoBehaviour {
 
     void ShowRoleBook()
     {
-        GameObject goodsView = Resources.Load("Prefabs/RoleBook") as GameObject;
+        GameObject roleBookView = Resources.Load("Prefabs/RoleBook") as GameObject;
         // Each panel is instantiated under the object named "View"; if it is absent,
         // GameObject.Find returns null and accessing .transform throws.
         Transform parent = GameObject.Find("View").transform;
-        Instantiate(goodsView.transform, parent);
+        Instantiate(roleBookView.transform, parent);
     }
 
     void Test()
@@ -174,15 +174,15 @@ public class MainC : MonoBehaviour {
     void ShowConfig()
     {
         Transform canvas = GameObject.Find("View").transform;
-        GameObject goodsView = Resources.Load("Prefabs/Config") as GameObject;
-        Instantiate(goodsView.transform, canvas);
+        GameObject configView = Resources.Load("Prefabs/Config") as GameObject;
+        Instantiate(configView.transform, canvas);
     }
 
     void ShowStory()
     {
         Transform canvas = GameObject.Find("View").transform;
-        GameObject goodsView = Resources.Load("Prefabs/StoryBook") as GameObject;
-        Instantiate(goodsView.transform, canvas);
+        GameObject storyBookView = Resources.Load("Prefabs/StoryBook") as GameObject;
+        Instantiate(storyBookView.transform, canvas);
     }
 
     void addGoods()
