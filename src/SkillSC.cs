@@ -27,14 +27,14 @@ public class SkillSC : MonoBehaviour
         UtilityWork();
         MenuBtnWork();
 
-        int typers =  PlayerPrefs.GetInt("playerbodyType"); //1内功，2外功
-        int clevel =  PlayerPrefs.GetInt("playerbodyLevel"); //1：春夏秋冬 2：天地玄黄 3：宇宙洪荒 4：混沌鸿蒙 5：阴阳两极
-        var nexp =    PlayerPrefs.GetInt("playerbodyValue");
+        int bodyType =  PlayerPrefs.GetInt("playerbodyType"); //1内功，2外功
+        int bodyLevel =  PlayerPrefs.GetInt("playerbodyLevel"); //1：春夏秋冬 2：天地玄黄 3：宇宙洪荒 4：混沌鸿蒙 5：阴阳两极
+        var bodyExp =    PlayerPrefs.GetInt("playerbodyValue");
 
-        bodyLevelText.text = UtilityFunc.BodyLevelString(clevel,typers);
-        bodySNText.text = UtilityFunc.BodySN(clevel, typers);
+        bodyLevelText.text = UtilityFunc.BodyLevelString(bodyLevel,bodyType);
+        bodySNText.text = UtilityFunc.BodySN(bodyLevel, bodyType);
 
-        bodyExpNumText.text = nexp.ToString() + "/" + UtilityFunc.BodyUpExp(clevel);
+        bodyExpNumText.text = bodyExp.ToString() + "/" + UtilityFunc.BodyUpExp(bodyLevel);
 
         Transform skillsParent = GameObject.Find("View").transform;
         GameObject skillsPrefab = ((GameObject)Resources.Load("Prefabs/Skills"));
