@@ -116,8 +116,8 @@ public class SkillSC : MonoBehaviour
     {
         Transform parent = GameObject.Find("View").transform;
         GameObject skillChoose = ((GameObject)Resources.Load("Prefabs/SkillChoose"));
-        Transform skillsViewUp = Instantiate(skillChoose.transform, parent).transform;
-        SkillChooseOC skillChooeseOc = skillsViewUp.GetComponent<SkillChooseOC>();
+        Transform skillChooseView = Instantiate(skillChoose.transform, parent).transform;
+        SkillChooseOC skillChooeseOc = skillChooseView.GetComponent<SkillChooseOC>();
         skillChooeseOc.oldSkillID = oldSkillID;
     }
 
