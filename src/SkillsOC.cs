@@ -22,14 +22,14 @@ public class SkillsOC : MonoBehaviour
         }
         // Each cell is 100 wide plus 10 spacing, with 10 extra padding. For 5 skills that is 5 *
         // 110 + 10 = 560.
-        float roleW =  skillArray.Count * (100 + 10) + 10;
+        float contentW =  skillArray.Count * (100 + 10) + 10;
         RectTransform contentRT = content.GetComponent<RectTransform>();
         // Only a row wider than the 470 viewport is resized. The content is then shifted by half
         // the overflow: (470 - 560) / 2 = -45.
-        if(roleW > rectW)
+        if(contentW > rectW)
         {
-            contentRT.anchoredPosition = new Vector2((rectW - roleW) / 2, 0);
-            contentRT.sizeDelta = new Vector2(roleW, contentRT.rect.height);
+            contentRT.anchoredPosition = new Vector2((rectW - contentW) / 2, 0);
+            contentRT.sizeDelta = new Vector2(contentW, contentRT.rect.height);
         }
         foreach (DbSkill item in skillArray)
         {
