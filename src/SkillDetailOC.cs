@@ -134,15 +134,15 @@ public class SkillDetailOC : MonoBehaviour
             case SkillFightType.SkillSpecial:
                 // These special skills replace the whole text, including the target prefix. Other
                 // special ids keep only the target prefix.
-                if (skill.ids == 33)
+                if (skill.ids == WORDS.ID_skill_ranxinjue)
                 {
                     msg = "对凶恶仇敌能力无限制放大，其他则平平无奇。";
                 }
-                else if (skill.ids == 29)
+                else if (skill.ids == WORDS.ID_skill_wushuangjue)
                 {
                     msg = "减少自身50%气血，减少对方50%气血。";
                 }
-                else if (skill.ids == 39)
+                else if (skill.ids == WORDS.ID_skill_pokongzhang)
                 {
                     msg = "破除对方所有附加效果，不管好与坏。";
                 }
