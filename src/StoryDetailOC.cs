@@ -162,7 +162,7 @@ public class StoryDetailOC : MonoBehaviour
                         result = true;
                         if(ids == 76)
                         {
-                            UtilityFunc.FriendStateChange(5,0);
+                            UtilityFunc.FriendStateChange(WORDS.ID_role_xiaobai,0);
                         }
                        
                     }
@@ -187,7 +187,7 @@ public class StoryDetailOC : MonoBehaviour
                         result = true;
                         if(ids == 92)
                         {
-                            UtilityFunc.FriendStateChange(5, 0);
+                            UtilityFunc.FriendStateChange(WORDS.ID_role_xiaobai, 0);
                         }
                     }
                     break;
