@@ -101,7 +101,7 @@ public class PreloadSC : MonoBehaviour
             Debug.Log("new bd ok");
 
             PlayerPrefs.SetInt("dbcreate",1);
-            PlayerPrefs.SetInt("versionKey", 2);
+            PlayerPrefs.SetInt("versionKey", WORDS.PRE_VERSION);
             PlayerPrefs.Save();
         }
         else
@@ -114,13 +114,13 @@ public class PreloadSC : MonoBehaviour
     //版本4做的数据库变动
     private void NewVersionDbDoing()
     {
-        if(2 > PlayerPrefs.GetInt("versionKey"))
+        if(WORDS.PRE_VERSION > PlayerPrefs.GetInt("versionKey"))
         {
             DbAccess db = new DbAccess(UtilityFunc.PreDbPathName());
             db.CreateTable("fight", new string[] { "ids", "gentle", "lose", "win" },
                new string[] { "INTEGER", "INTEGER", "INTEGER", "INTEGER" });
             db.CloseSqlConnection();
-            PlayerPrefs.SetInt("versionKey", 2);
+            PlayerPrefs.SetInt("versionKey", WORDS.PRE_VERSION);
             PlayerPrefs.Save();
             Debug.Log("addNew");
         }else
