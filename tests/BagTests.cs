@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The bag (J5-J8): browse and filter, item details, sell, use, sell equipment by colour.
+// The bag: browse and filter, item details, sell, use, sell equipment by colour.
 public class BagTests : GameTest
 {
     // The names on the item tiles shown in the bag, in order.

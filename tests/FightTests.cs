@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Fights (J20, J22), JiangHu chapters (J29) and the sweep (J30).
+// Fights, JiangHu chapters and the sweep.
 public class FightTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The map: travel, hidden places, a fight place, a shop and a sect (issue #12, jobs 1, 2, 3, 5).
+// The map: travel, hidden places, a fight place, a shop and a sect.
 public class MapTests : GameTest
 {
     [Fact]
