@@ -74,7 +74,6 @@ public class JiangHuSC : MonoBehaviour
             contentH = realContentH;
         }
 
-        RectTransform svRectTrans = sv.GetComponent<RectTransform>();
         // The list stops at 15 even if the save holds a higher chapter, while the content height
         // above still uses the saved number.
         for (int i = 0; i <= playerTxdy && i <= WORDS.Top_Chapter_ids; i++)

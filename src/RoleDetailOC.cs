@@ -292,7 +292,6 @@ public class RoleDetailOC : MonoBehaviour
         // Must match the item shown in ShowFriendUpData: 52 for female roles, 51 otherwise.
         int goodsID = sex == 0 ? WORDS.ID_wine : WORDS.ID_flower;
         int goodsNum = UtilityFunc.GoodsAmount(goodsID);
-        string cost = sex == 0 ? "美酒" : "鲜花";
         if (goodsNum < getNum)
         {
             UtilityFunc.ShowTip("无法升级", UtilityFunc.GoodsName(goodsID) + "不足", GameObject.Find("View").transform);
