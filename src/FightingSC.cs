@@ -934,7 +934,7 @@ public class FightingSC : MonoBehaviour
     {
         UtilityFunc.ShowFullScreenMovie("ks2", "huangdia");
         yield return new WaitForSeconds(1.98f);
-        UtilityFunc.FriendStateChange(WORDS.ID_role_xiaobai, WORDS.Friend_State_Injail);//梅超风恢复
+        UtilityFunc.FriendStateChange(5, 1);//梅超风恢复
         UtilityFunc.ShowPrizeWithRole(WORDS.ID_role_huangdi,"我的手~！啊~~御医！御医呢~~死太监先快给我来包扎~~啊啊啊~~啊啊~~",WORDS.ID_wine,10);
     }
     #endregion
