@@ -1013,14 +1013,14 @@ public class MapSC : MonoBehaviour {
 
 				string selfGoodsName = placeTypeContentStr [0];
 				int maxAmount = int.Parse (placeTypeContentStr [1]);
-				int getGoods = int.Parse (placeTypeContentStr [2]);
+				int getGoodsID = int.Parse (placeTypeContentStr [2]);
 				int getAmount = int.Parse (placeTypeContentStr [3]);
 
 				// Field 0 here is a PlayerPrefs key, not a goods ID, and fields 2 and 3 go to
 				// ChangeGoods as goods ID and amount.
 				if (PlayerPrefs.GetInt (selfGoodsName) >= maxAmount) {
-					UtilityFunc.ChangeGoods (getGoods, getAmount);
-					UtilityFunc.ShowGoodsGet (getGoods, getAmount);
+					UtilityFunc.ChangeGoods (getGoodsID, getAmount);
+					UtilityFunc.ShowGoodsGet (getGoodsID, getAmount);
 				} else {
 					UtilityFunc.ShowTipText ("目前无法获取");
 				}
