@@ -280,7 +280,7 @@ namespace UnityEngine
             string key = t.Name + ":" + path;
             if (!World.assets.TryGetValue(key, out Object asset))
             {
-                asset = t == typeof(Sprite) ? (Object)new Sprite() : new AudioClip();
+                asset = t == typeof(Sprite) ? new Sprite() : new AudioClip();
                 asset.name = path;
                 World.assets[key] = asset;
             }
