@@ -224,7 +224,7 @@ public class FightTests : GameTest
         Assert.Equal(10, new[] { 1, 6, 11, 16 }.Sum(UtilityFunc.GoodsAmount));
     }
 
-    // Normal attacks until the result panel shows.
+    // Waits until the skill panel shows (the player's turn).
     void WaitPanel()
     {
         for (int i = 0; i < 20 && Game.Find("SkillPanel") == null; i++) Do("wait 0.5");
